@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Analytics;
 using System.Collections;
-using ProBuilder2.Common;
 using Prime31;
 using UnityEngine.UI;
 

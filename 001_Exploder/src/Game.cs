@@ -519,6 +519,11 @@ public class Game : MonoBehaviour
 		Instance.Invoke("HideLoading", 2);
 	}
 
+	void HideLoading()
+	{
+		LoadLevelLabel.gameObject.SetActive(false);
+	}
+
 	public void ShowHideActionButton(bool show)
 	{
 		ActionButton.SetActive(show);

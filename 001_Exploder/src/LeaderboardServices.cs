@@ -105,9 +105,26 @@ public class LeaderboardServices : MonoBehaviour
 
     public void UnlockAnimalHeadAchievement(string animalname)
     {
+        var animal = animalname.ToLower();
+        int number;
+        if (!AnimalAchivementNumber.TryGetValue(animal, out number))
+        {
+            Debug.Log("UnlockAnimalHeadAchievement: no achievement for " + animalname);
+            return;
+        }
+        PlayerPrefs.SetInt(AnimalUnlockPrefPrefix + animal, 1);
+        PlayerPrefs.Save();
+        ReportAchievement("achievementAnimal" + number);
 	}
 	void ReportAchievement(string achivementName)
 	{
+        // AchievementsMap gives a name its service id; a name without an entry is its own id.
+        string id;
+        if (!AchievementsMap.TryGetValue(achivementName, out id))
+        {
+            id = achivementName;
+        }
+        Social.ReportProgress(id, 100.0, success => Debug.Log(string.Format("ReportAchievement {0} ({1}): {2}", achivementName, id, success)));
     }
     public void ShowJumpDogLeaderboard()
     {

@@ -48,7 +48,7 @@ public class LTDescr
         if (go == null)
             return false;
         passed += dt;
-        float t = time > 0 ? Math.Min(passed / time, 1f) : 1f;
+        float t = time > 0 && passed < time * 0.9999f ? passed / time : 1f;
         float f = Ease(t);
         Vector3 v = from + (to - from) * f;
         Transform tr = go.transform;
@@ -100,7 +100,7 @@ public static class LeanTween
         if (ticker == null)
         {
             var holder = new GameObject("~LeanTween");
-            Object.DontDestroyOnLoad(holder);
+            UnityEngine.Object.DontDestroyOnLoad(holder);
             ticker = holder.AddComponent<LeanTweenTicker>();
         }
         var tw = new LTDescr { kind = kind, go = go, from = from, to = to, time = time };

@@ -30,7 +30,6 @@ namespace Prime31
             Host.OnReset += () =>
             {
                 queryInventorySucceededEvent = null;
-                queryInventoryFailedEvent = null;
                 purchaseSucceededEvent = null;
                 purchaseFailedEvent = null;
             };

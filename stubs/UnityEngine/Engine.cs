@@ -125,7 +125,7 @@ namespace UnityEngine
 		internal static (MethodInfo none, MethodInfo one) Find(Type t, string name)
 		{
 			if (methods.TryGetValue((t, name), out var r)) return r;
-			for (var k = t; k != null && k != typeof(Object); k = k.BaseType)
+			for (var k = t; k != typeof(MonoBehaviour) && k != typeof(Behaviour) && k != typeof(Component); k = k.BaseType)
 				foreach (var m in k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name)
 					{

@@ -10,6 +10,7 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>(), LoadedScenes = new List<string>(), OpenedUrls = new List<string>();
 		public static bool Echo, QuitRequested;
 		public static event Action OnReset;
+		static string temp;
 
 		internal static void Write(string line)
 		{
@@ -36,7 +37,9 @@ namespace UnityEngine
 			SetScreen(1280, 720);
 			Random.InitState(0);
 			Application.identifier = "com.example.game";
-			Application.persistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-" + Guid.NewGuid().ToString("N"));
+			if (temp != null && temp != persistentDataPath && Directory.Exists(temp)) Directory.Delete(temp, true);
+			temp = persistentDataPath == null ? Path.Combine(Path.GetTempPath(), "unity-" + Guid.NewGuid().ToString("N")) : persistentDataPath == temp ? temp : null;
+			Application.persistentDataPath = persistentDataPath ?? temp;
 			Directory.CreateDirectory(Application.persistentDataPath);
 			PlayerPrefs.Load();
 			OnReset?.Invoke();

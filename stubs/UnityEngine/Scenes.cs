@@ -1,5 +1,4 @@
 // Stand-in for Unity's scene loading, Application and Screen (UnityEngine): loads run the host's scene builders.
-using System;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine.SceneManagement

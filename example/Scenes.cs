@@ -57,7 +57,9 @@ public static class Scenes
 		Make("GameTalkText", null, typeof(Text));
 		Make("ExplodeHandler", null, typeof(Exploder.ExploderObject));
 		var services = Make("Services", null, typeof(LeaderboardServices), typeof(AdMediation));
-		Box(Make("Floor"), new Vector3(100, 1, 100)).transform.position = new Vector3(0, -0.5f, 0);
+		var floor = Box(Make("Floor"), new Vector3(100, 1, 100));
+		floor.tag = "Floor";
+		floor.transform.position = new Vector3(0, -0.5f, 0);
 
 		var player = Make("CharController", null, typeof(AudioSource), typeof(RigidbodyFPSController),
 			typeof(JoystickEventMecanim), typeof(HandleObjectAction), typeof(CatSoundEffects));

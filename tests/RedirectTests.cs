@@ -35,13 +35,14 @@ namespace Tests
 			Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + port);
 			Host.Reset();
 			GameObject panel = null;
-			Host.RegisterScene("Game", () =>
+			Host.RegisterScene("Redirect", () =>
 			{
 				Scenes.GameLevel();
 				panel = Scenes.Make("RedirectPanel");
 				Scenes.Make<RedirectCheck>("Redirect").RedirectPanel = panel;
 			});
-			Host.LoadScene("Game");
+			Host.LoadScene("Redirect");
+			Host.Frame();
 			for (int i = 0; i < 100 && !panel.activeSelf; i++)
 			{
 				Host.Frame();

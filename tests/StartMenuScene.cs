@@ -28,9 +28,9 @@ namespace Tests
 			Scenes.Make<Text>("UnlockAllLabel", ui.IAPBuyPanel);
 			foreach (var p in new[] { ui.PhotoPanel, ui.MultiplayerLevelPanel, ui.LoadLevelText.gameObject, ui.LevelProgressPanel }) p.SetActive(false);
 			GameObject dogs = Scenes.Make("Dogs"), cats = Scenes.Make("Cats");
-			ui.Dogs = new[] { Scenes.Pet("Shadow", dogs), Scenes.Pet("Sammy", dogs), Scenes.Pet("Buddy", dogs), Scenes.Pet("Kitty", cats) };
+			ui.Pets = ui.Dogs = new[] { Scenes.Pet("Shadow", dogs), Scenes.Pet("Sammy", dogs), Scenes.Pet("Buddy", dogs), Scenes.Pet("Kitty", cats) };
 			var accs = Scenes.Make("Accessories");
-			ui.Accessories = new[] { Scenes.Make("None", accs), Scenes.Make("PartyHat", accs), Scenes.Make("CoolGlasses", accs) };
+			ui.Accessories = new[] { Scenes.Make("None", accs), Scenes.Make("Cap", accs), Scenes.Make("Sunglasses", accs) };
 			var places = Scenes.Make("Places");
 			ui.Places = Array.ConvertAll(new[] { "Beach", "House", "Garden", "ComingSoon" }, n => Scenes.Make(n, places));
 			foreach (var p in ui.Places) Scenes.Make("PetSitPoint", p).transform.localPosition = new Vector3(0, 0, 2);

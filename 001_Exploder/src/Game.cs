@@ -354,7 +354,7 @@ public class Game : MonoBehaviour
 		float val = (float)levelCurrentScore / (float)levelMaxScore;
 		// Shows the unlock once per scene load, only above MinLevelUnlock (0.5 = more than half
 		// the points) and only if the next place is still locked.
-		if (val > MinLevelUnlock && !LevelUnlockShown && !string.IsNullOrEmpty(nextLevel) && !IAPStoreManager.CheckUnlocked(IAPStoreManager.PlacePrefix+nextLevel))
+		if (val > MinLevelUnlock && !LevelUnlockShown && !string.IsNullOrEmpty(nextLevel) && !IAPStoreManager.CheckUnlocked(IAPStoreManager.PlacePrefix+nextLevel.ToLower()))
 		{
 			LevelUnlockedPanel.SetActive(true);
 			LevelUnlockShown = true;

@@ -1,0 +1,476 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+	public class InteractionTests
+	{
+		static GameObject it, fx, shadow;
+		static GameObject P => GameObject.Find("CharController");
+		static Text Talk => GameObject.Find("GameTalkText").GetComponent<Text>();
+		static EasyJoystick Joy => GameObject.Find("Move_Turn_Joystick").GetComponent<EasyJoystick>();
+		static Vector3 Cam => GameObject.Find("Multipurpose Camera Rig").transform.position;
+		static GameObject Mk(string n, GameObject p = null, params Type[] t) => Scenes.Make(n, p, t);
+		static bool Trig(string n, string t) => GameObject.Find(n).GetComponent<Animator>().GetBool(t);
+		static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 0.3f;
+
+		static GameObject Pt(float x, float y, float z, GameObject p = null, string n = "Pt")
+		{
+			var g = Mk(n, p);
+			g.transform.position = new Vector3(x, y, z);
+			return g;
+		}
+
+		static GameObject Off(string n, GameObject p = null, params Type[] t)
+		{
+			var g = Mk(n, p, t);
+			g.SetActive(false);
+			return g;
+		}
+
+		static Rigidbody Body(GameObject g, bool kinematic = true)
+		{
+			var r = g.AddComponent<Rigidbody>();
+			r.isKinematic = kinematic;
+			r.useGravity = false;
+			return r;
+		}
+
+		// Loads "Game" with "It" at (-6,1,-6): a trigger with T, started by ColliderInteractionTrigger, or with an action tag by the action button.
+		static T Load<T>(Action<GameObject, T> setup, string tag = null) where T : Component
+		{
+			Host.Reset();
+			Game.PetName = Game.CurrentAccessory = null;
+			Game.TotalScore = 0;
+			PlayerPrefsX.SetBool("Tutorial", true);
+			T c = null;
+			Host.RegisterScene("Game", () =>
+			{
+				Scenes.GameLevel();
+				shadow = Mk("ShadowFollow");
+				it = Pt(-6, 1, -6, null, "It");
+				Scenes.Box(it, Vector3.one * 2, true);
+				if (tag == null) it.AddComponent<ColliderInteractionTrigger>();
+				else it.tag = tag;
+				c = it.AddComponent<T>();
+				setup(it, c);
+			});
+			Host.LoadScene("Game");
+			Host.Frame();
+			return c;
+		}
+
+		// The follow-on: an interaction that shows fx.
+		static void Chain(Interaction i)
+		{
+			fx = Off("Fx");
+			var n = Mk("Next").AddComponent<ParticleInteraction>();
+			n.Particles = fx;
+			i.FollowOnInteraction = n;
+		}
+
+		static void Enter(Vector3? at = null)
+		{
+			P.transform.position = at ?? it.transform.position;
+			Host.Frames(2);
+		}
+
+		static void Act() => P.GetComponent<HandleObjectAction>().HandleAction();
+
+		[Fact]
+		public void Animation_TriggersTargetAndScoresOnce()
+		{
+			Load<AnimationInteraction>((go, i) =>
+			{
+				var item = go.AddComponent<ItemInteract>();
+				item.ItemName = "Door";
+				item.CollisionScore = 10;
+				i.AnimationTarget = Mk("Target", null, typeof(Animator));
+				i.TriggerName = "open";
+			});
+			Enter();
+			Enter(Vector3.up);
+			Enter();
+			Assert.True(Trig("Target", "open"));
+			Assert.Equal(10, Game.TotalScore);
+		}
+
+		[Fact]
+		public void Particle_ShowsClearsTwinkleAndChains()
+		{
+			var p = Load<ParticleInteraction>((go, i) =>
+			{
+				i.Particles = Off("Smoke");
+				Mk("InteractionStarTwinkle", go);
+				Chain(i);
+			});
+			Enter();
+			Assert.True(p.Particles.activeSelf && fx.activeSelf);
+			Assert.Null(it.transform.FindChildByName("InteractionStarTwinkle"));
+		}
+
+		[Fact]
+		public void Simple_PlaysItsClip()
+		{
+			Load<SimpleInteraction>((go, i) => i.InteractionAudio = new AudioClip { name = "Meow" });
+			Enter();
+			Assert.Contains("Play Meow", Host.Sounds);
+		}
+
+		[Fact]
+		public void Speech_ShowsTextHidesItAndChains()
+		{
+			Load<SpeechInteraction>((go, i) =>
+			{
+				i.MessageText = "Hi";
+				i.DestroyAfter = true;
+				Chain(i);
+			});
+			Enter();
+			Assert.Equal("Hi", Talk.text);
+			Assert.False(fx.activeSelf);
+			Host.Run(5);
+			Assert.False(Talk.enabled);
+			Assert.True(fx.activeSelf);
+			Assert.Null(it.GetComponent<SpeechInteraction>());
+		}
+
+		[Fact]
+		public void GiveItem_ShowsItemAndTextThenUntags()
+		{
+			var g = Load<GiveItemInteraction>((go, i) =>
+			{
+				i.Item = Mk("Gift");
+				i.MessageText = "For you";
+				i.RemoveAfterShow = true;
+			}, "GiveItemObject");
+			var gift = g.Item;
+			Assert.False(gift.activeSelf);
+			Enter();
+			Act();
+			Assert.True(gift.activeSelf);
+			Assert.Equal("For you", Talk.text);
+			Host.Run(5);
+			Assert.False(Talk.enabled);
+			Assert.Equal("Untagged", it.tag);
+		}
+
+		[Fact]
+		public void RecieveItem_ShowsTextAnimatesAndDropsItem()
+		{
+			var r = Load<RecieveItemInteraction>((go, i) =>
+			{
+				go.AddComponent<Animator>();
+				Body(i.Item = Mk("Cup", go));
+				i.SpeedBubbleLabel = Talk;
+				i.MessageText = "Thanks";
+				i.GiverStartAnimTrigger = "take";
+				i.DropItem = true;
+				i.DropItemDelay = 1;
+			});
+			Enter();
+			Assert.Equal("Thanks", Talk.text);
+			Assert.True(Trig("It", "take"));
+			Assert.NotNull(r.Item.transform.parent);
+			Host.Run(1);
+			Assert.Null(r.Item.transform.parent);
+			Assert.False(r.Item.GetComponent<Rigidbody>().isKinematic);
+			Host.Run(4);
+			Assert.False(Talk.enabled);
+		}
+
+		static bool Dropped(GameObject g) => g.activeSelf && g.transform.parent == null && !g.GetComponent<Rigidbody>().isKinematic;
+
+		[Fact]
+		public void DropItem_OneAtATimeOrAll()
+		{
+			foreach (bool all in new[] { false, true })
+			{
+				var d = Load<DropItemInteraction>((go, i) =>
+				{
+					i.DropAll = all;
+					i.Items = new List<GameObject>();
+					for (int k = 0; k < 2; k++)
+					{
+						var g = Off("Toy", go);
+						Body(g);
+						i.Items.Add(g);
+					}
+				});
+				var toys = d.Items.ToArray();
+				Enter();
+				Assert.True(Dropped(toys[0]));
+				Assert.Equal(all, Dropped(toys[1]));
+				Enter(Vector3.up);
+				Enter();
+				Assert.True(Dropped(toys[1]));
+			}
+		}
+
+		[Fact]
+		public void Push_PushesEnablesAndFreezes()
+		{
+			var p = Load<PushInteraction>((go, i) =>
+			{
+				Body(go);
+				i.PushDirection = new Vector3(0, 0, 100);
+				i.EnableObjectAfterPush = new[] { Off("Shown") };
+				i.EnableDelay = 1;
+				i.FreezeAfterSeconds = 2;
+			});
+			Enter();
+			Host.Run(1);
+			Assert.True(it.transform.position.z > -5);
+			Assert.True(p.EnableObjectAfterPush[0].activeSelf);
+			Host.Run(1);
+			var z = it.transform.position;
+			Host.Frames(5);
+			Assert.Equal(z, it.transform.position);
+		}
+
+		[Fact]
+		public void Popup_LaunchesItemsAndUntags()
+		{
+			var p = Load<PopupItemInteraction>((go, i) => i.ObjectsToPopup = new[] { Body(Mk("Toy")).gameObject }, "PopupObject");
+			Enter();
+			Act();
+			Host.Frame();
+			Assert.True(p.ObjectsToPopup[0].GetComponent<Rigidbody>().velocity.y > 0);
+			Assert.Equal("Untagged", it.tag);
+		}
+
+		[Fact]
+		public void Scale_ScalesOnceEnablingObjectsWhileInside()
+		{
+			var s = Load<ScaleInteraction>((go, i) =>
+			{
+				i.ScaleTo = Vector3.one * 3;
+				i.Time = 0.5f;
+				i.EnabledObjects = new List<GameObject> { Mk("Lamp", null, typeof(Bounce)) };
+			});
+			var lamp = s.EnabledObjects[0].GetComponent<Bounce>();
+			Assert.False(lamp.enabled);
+			Enter();
+			Assert.True(lamp.enabled);
+			Host.Run(0.5f);
+			Assert.Equal(Vector3.one * 3, it.transform.localScale);
+			Assert.Null(it.GetComponent<ScaleInteraction>());
+		}
+
+		[Fact]
+		public void TurnObject_SwingsDoorThenChains()
+		{
+			var t = Load<TurnObjectInteraction>((go, i) =>
+			{
+				go.tag = "MoveAwayObject";
+				i.OpenItem = Mk("Door");
+				i.OpenDoorFromPoint = Vector3.up;
+				i.OpenDoorAngle = 90;
+				i.OpenDoorSpeed = 1;
+				i.FollowOnWaitTime = 1;
+				i.RemoveInteraction = true;
+				Chain(i);
+			});
+			Enter();
+			Assert.Equal("Untagged", it.tag);
+			Host.Run(1);
+			Assert.Equal(90, t.OpenItem.transform.eulerAngles.y, 2);
+			Assert.True(fx.activeSelf);
+		}
+
+		[Fact]
+		public void MoveToPoint_MovesAtOwnHeightThenArrives()
+		{
+			Load<MoveToPointInteraction>((go, i) =>
+			{
+				Mk("Body", go, typeof(Animator));
+				i.MoveToPoints = new[] { Pt(-6, 5, -12) };
+				i.Speed = 1;
+				i.AnimTrigger = "walk";
+				i.DestroyOnArrival = false;
+				i.DeactivateOnArrival = true;
+				Chain(i);
+			});
+			Enter();
+			Assert.True(Trig("Body", "walk"));
+			Host.Run(1.5f);
+			Assert.Equal(new Vector3(-6, 1, -12), it.transform.position);
+			Assert.True(fx.activeSelf);
+			Assert.Null(it.GetComponent<MoveToPointInteraction>());
+		}
+
+		[Fact]
+		public void MoveToMultiPoint_WalksPointsInOrderThenChains()
+		{
+			Load<MoveToMultiPointInteraction>((go, i) =>
+			{
+				go.AddComponent<Animator>();
+				i.MoveToPoints = new[] { Pt(-12, 1, -6), Pt(-12, 1, -12) };
+				i.Speed = 1;
+				i.AnimOnArrival = "idle";
+				Chain(i);
+			});
+			Enter();
+			Host.Run(1.5f);
+			Assert.Equal(-12, it.transform.position.x);
+			Assert.False(fx.activeSelf);
+			Host.Run(1.5f);
+			Assert.Equal(new Vector3(-12, 1, -12), it.transform.position);
+			Assert.True(Trig("It", "idle") && fx.activeSelf);
+		}
+
+		[Fact]
+		public void Climb_MovesPlayerLocksControlsAndStandsUpright()
+		{
+			Load<ClimbObjectInteraction>((go, i) =>
+			{
+				i.MoveToPoints = new[] { Pt(-6, 3, -10) };
+				i.Speed = 1;
+			}, "ClimbObject");
+			Enter();
+			Act();
+			Host.Run(0.5f);
+			Assert.False(Joy.enable);
+			Host.Run(1);
+			Assert.Equal(-10, P.transform.position.z, 1);
+			Assert.Equal(Vector3.zero, P.transform.eulerAngles);
+			Assert.True(Joy.enable);
+		}
+
+		static Vector3 Ride<T>(Action<GameObject, T> setup, string tag = "RideObject") where T : Interaction
+		{
+			Load<T>(setup, tag);
+			Enter();
+			var start = P.transform.position;
+			Act();
+			Host.Frame();
+			Assert.True(P.GetComponent<Rigidbody>().isKinematic);
+			Assert.False(shadow.activeSelf);
+			return start;
+		}
+
+		static void Back(Vector3 start)
+		{
+			Assert.Null(P.transform.parent);
+			Assert.True(Near(start, P.transform.position));
+			Assert.True(shadow.activeSelf);
+		}
+
+		[Fact]
+		public void Ride_CarriesPlayerThenPutsHimBack()
+		{
+			GameObject seat = null;
+			var start = Ride<RideObjectInteraction>((go, i) =>
+			{
+				go.AddComponent<SplineAnimator>();
+				i.AnimateSpline = true;
+				i.RideOnPoint = i.AutoCamPoint = seat = Pt(-6, 3, -6, Mk("Horse", go));
+				i.InteractTime = 2;
+				Chain(i);
+			});
+			Assert.Same(seat.transform.parent, P.transform.parent);
+			Assert.True(it.GetComponent<SplineAnimator>().enabled);
+			Host.Run(1.5f);
+			Assert.True(Near(Cam, seat.transform.position));
+			Assert.False(Joy.enable);
+			Host.Run(0.5f);
+			Back(start);
+			Assert.False(it.GetComponent<SplineAnimator>().enabled);
+			Assert.True(Joy.enable && fx.activeSelf);
+		}
+
+		[Fact]
+		public void SWSSpline_RidesOnThePointWithLoopedAudio()
+		{
+			GameObject seat = null;
+			var start = Ride<SWSSplineInteraction>((go, i) =>
+			{
+				go.AddComponent<SWS.splineMove>();
+				i.AnimateSpline = true;
+				i.RideOnPoint = seat = Pt(-6, 3, -6, go);
+				i.InteractTime = 2;
+				i.InteractionAudio = new AudioClip { name = "Whee" };
+				i.LoopAudio = true;
+			});
+			Assert.Same(seat.transform, P.transform.parent);
+			Assert.True(it.GetComponent<SWS.splineMove>().enabled);
+			Assert.True(it.GetComponent<AudioSource>().isPlaying);
+			Host.Run(2);
+			Back(start);
+			Assert.False(it.GetComponent<SWS.splineMove>().enabled);
+			Assert.Null(it.GetComponent<AudioSource>());
+		}
+
+		[Fact]
+		public void Drive_JoystickDrivesUntilDisembarkColliderOrStopButton()
+		{
+			EasyButton stop = null;
+			Vector3 start = Ride<DriveObjectInteraction>((go, i) =>
+			{
+				Body(go);
+				i.RideOnPoint = Pt(-6, 3, -6, go);
+				i.DriveController = go.transform;
+				i.ActionStopButton = stop = Off("Stop", null, typeof(EasyButton)).GetComponent<EasyButton>();
+				i.EnabledObjects = new GameObject[0];
+				i.LimitSpeed = 10;
+				i.ReturnDriveObjectToPosition = true;
+				Scenes.Box(Pt(-6, 1, 2, null, "Gate").AddComponent<DisembarkCollider>().gameObject, Vector3.one, true);
+			}, "DriveObject");
+			Assert.Same(it.transform, Joy.YAxisTransform);
+			Assert.True(stop.gameObject.activeSelf);
+			Host.HoldJoystick(Joy, Vector2.up);
+			Host.Run(0.5f);
+			Assert.True(P.transform.position.z > start.z + 2);
+			Host.Run(1);
+			Host.ReleaseJoystick(Joy);
+			Back(start);
+			Assert.Same(P.transform, Joy.YAxisTransform);
+			Assert.Equal(5, Joy.speed.y);
+			Assert.Equal(new Vector3(-6, 1, -6), it.transform.position);
+			Host.Frame();
+			Act();
+			Assert.True(P.GetComponent<Rigidbody>().isKinematic);
+			Host.PressButton(stop);
+			Back(start);
+			Assert.False(stop.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void DriveTo_ReachingPointScoresItAndLeavesPlayerThere()
+		{
+			GameObject goal = null;
+			Ride<DriveToObjectInteraction>((go, i) =>
+			{
+				go.AddComponent<Animation>();
+				Body(go);
+				i.WheelAnimation = "wheels";
+				i.RideOnPoint = Pt(-6, 3, -6, go);
+				i.DriveController = go.transform;
+				i.JumpButton = GameObject.Find("JumpButton");
+				i.ActionStopButton = Off("Stop", null, typeof(EasyButton)).GetComponent<EasyButton>();
+				i.DirectionalArrow = Mk("Arrow");
+				i.MessageText = "Drive to the shed";
+				goal = Pt(-6, 1, 2, null, "Shed");
+				Scenes.Box(goal, Vector3.one, true);
+				var item = goal.AddComponent<ItemInteract>();
+				item.ItemName = "Shed";
+				item.CollisionScore = 10;
+				i.DriveToPoint = goal;
+			}, "DriveToObject");
+			Assert.Equal("Drive to the shed", Talk.text);
+			Host.HoldJoystick(Joy, Vector2.up);
+			Host.Frame();
+			Assert.Equal(1, it.GetComponent<Animation>()["wheels"].speed);
+			Host.Run(1.5f);
+			Host.ReleaseJoystick(Joy);
+			Assert.False(goal.activeSelf);
+			Assert.Equal(10, Game.TotalScore);
+			Assert.Null(P.transform.parent);
+			Assert.True(Near(it.transform.position, P.transform.position));
+			Assert.Equal("Untagged", it.tag);
+		}
+	}
+}

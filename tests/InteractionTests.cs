@@ -78,6 +78,12 @@ namespace Tests
 			Host.Frames(2);
 		}
 
+		static void Until(Func<bool> done)
+		{
+			for (int k = 0; k < 200 && !done(); k++) Host.Frame();
+			Host.ReleaseJoystick(Joy);
+		}
+
 		static void Act() => P.GetComponent<HandleObjectAction>().HandleAction();
 
 		[Fact]
@@ -424,8 +430,7 @@ namespace Tests
 			Host.HoldJoystick(Joy, Vector2.up);
 			Host.Run(0.5f);
 			Assert.True(P.transform.position.z > start.z + 2);
-			Host.Run(1);
-			Host.ReleaseJoystick(Joy);
+			Until(() => !P.transform.parent);
 			Back(start);
 			Assert.Same(P.transform, Joy.YAxisTransform);
 			Assert.Equal(5, Joy.speed.y);
@@ -464,8 +469,7 @@ namespace Tests
 			Host.HoldJoystick(Joy, Vector2.up);
 			Host.Frame();
 			Assert.Equal(1, it.GetComponent<Animation>()["wheels"].speed);
-			Host.Run(1.5f);
-			Host.ReleaseJoystick(Joy);
+			Until(() => !P.transform.parent);
 			Assert.False(goal.activeSelf);
 			Assert.Equal(10, Game.TotalScore);
 			Assert.Null(P.transform.parent);

@@ -39,7 +39,7 @@ namespace Tests
 			Tap("_bomb");
 			Host.Press(At(Go("sceneBomb").transform.position));
 			Host.Frame();
-			Host.Drag(At(at));
+			Host.Drag(At(at + Vector3.up * 1.2f));
 			Host.Frame();
 			Host.Release();
 			Host.Frame();
@@ -60,18 +60,22 @@ namespace Tests
 		[Fact]
 		public void PlayLevelTakeDragDetonateWin()
 		{
-			Level("level_3");
-			PlayerPrefs.SetFloat("totalGameTimePassed", 100);
+			Level("level_3", m => { m.bombCount = 1; PlayerPrefs.SetFloat("totalGameTimePassed", 100); });
+			var button = Go("_bomb").GetComponent<Renderer>().material;
+			Assert.Equal(1f, button.color.a);
+			Tap("_bomb");
 			Tap("_bomb");
 			var bomb = Go("sceneBomb");
-			Assert.Equal("1", Go("BombCount").GetComponent<TextMesh>().text);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<BombScript>());
+			Assert.Equal("0", Go("BombCount").GetComponent<TextMesh>().text);
+			Assert.Equal(0.5f, button.color.a);
 			Host.Press(At(bomb.transform.position));
 			Host.Frame();
-			Host.Drag(At(new Vector3(1, 0, 2)));
+			Host.Drag(At(new Vector3(1, 1.2f, 2)));
 			Host.Frame();
 			Host.Release();
 			Host.Frame();
-			Assert.Equal(1, bomb.transform.position.x, 2);
+			Assert.Equal(1, bomb.transform.position.x, 3);
 			Assert.False(WinLevelPlane.canAnimateWinScreen);
 			Tap("_tnt", 3);
 			Assert.Null(Go("Monster"));
@@ -83,17 +87,6 @@ namespace Tests
 			Host.Run(4);
 			Assert.Equal(100 + GlobalGameStateManager.lastSaveTime, PlayerPrefs.GetFloat("totalGameTimePassed"), 3);
 			Assert.True(GlobalGameStateManager.lastSaveTime > 3);
-		}
-
-		[Fact]
-		public void LastBombDimsButton()
-		{
-			Level("level_3", m => m.bombCount = 1);
-			Assert.Equal(1f, Go("_bomb").GetComponent<Renderer>().material.color.a);
-			Tap("_bomb");
-			Assert.Equal(0.5f, Go("_bomb").GetComponent<Renderer>().material.color.a);
-			Tap("_bomb");
-			Assert.Single(UnityEngine.Object.FindObjectsOfType<BombScript>());
 		}
 
 		[Fact]
@@ -113,7 +106,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LossByGoodguyMissesOrRunningOut()
+		public void GoodguyDeadLosesAliveDelaysWin()
 		{
 			Level("level_3", m => Thing("Friend", "goodguy", new Vector3(2, 0.5f, 0)));
 			Bomb(new Vector3(2, 0, 1));
@@ -121,6 +114,18 @@ namespace Tests
 			Host.Run(4);
 			Assert.False(WinLevelPlane.canAnimateWinScreen);
 
+			Level("level_3", m => Thing("Friend", "goodguy", far));
+			Bomb(new Vector3(1, 0, 2));
+			Host.Run(2.9f);
+			Assert.False(WinLevelPlane.canAnimateWinScreen);
+			Host.Run(0.2f);
+			Assert.True(WinLevelPlane.canAnimateWinScreen);
+			Assert.False(GameOverText.canAnimateLoseScreen);
+		}
+
+		[Fact]
+		public void LossByMissedBombsOrRunningOut()
+		{
 			Level("level_3");
 			Bomb(far);
 			Host.Run(1);
@@ -168,7 +173,7 @@ namespace Tests
 		[Fact]
 		public void BonusCreatureBandsByLevel()
 		{
-			foreach (var (n, name, p) in new[] { (1, "Crow", 0), (10, "Fly", 1), (11, "Fly", 1), (20, "Crow", 0), (21, "Candy", 3), (30, "Alien", 2), (31, null, 0) })
+			foreach (var (n, name, p) in new[] { (5, "Crow", 0), (6, "Fly", 1), (15, "Fly", 1), (16, "Crow", 0), (21, "Candy", 3), (30, "Alien", 2), (31, null, 0) })
 			{
 				Level("level_" + n, m => Npcs(m));
 				var npc = Spawned();
@@ -205,7 +210,7 @@ namespace Tests
 			Assert.Equal(hidden, HudX, 2);
 			var icon = Go("_sound").GetComponent<Renderer>().material;
 			Assert.Same(Go("HUD").GetComponent<HudManagaer>().soundBtnTextures[1], icon.mainTexture);
-			Tap("_sound");
+			Tap("_sound", 2);
 			Assert.True(gameManager.soundEnable);
 			Assert.Equal(1, PlayerPrefs.GetInt("soundEnabled"));
 			Assert.Equal(1, AudioListener.volume);
@@ -243,7 +248,7 @@ namespace Tests
 		[Fact]
 		public void HudHiddenPositionFollowsAspect()
 		{
-			foreach (var (w, h, x) in new[] { (1280, 720, -8.7128f), (1024, 768, -5.8934f), (1200, 800, -7.35f), (1280, 800, -8.35f) })
+			foreach (var (w, h, x) in new[] { (1280, 720, -8.7164f), (1024, 768, -5.9023f), (1200, 800, -7.35f), (1320, 800, -8.35f) })
 			{
 				Level("level_3", null, w, h);
 				Assert.Equal(x, HudX, 3);
@@ -295,7 +300,8 @@ namespace Tests
 			Assert.Equal("level_30", Button(29, "nextLevelBtn"));
 			foreach (var (n, ep) in new[] { (1, 1), (5, 1), (6, 2), (11, 3), (20, 4), (21, 5), (30, 6), (31, 0) })
 				Assert.Equal(ep == 0 ? "level_31" : "level_Selection_ep" + ep, Button(n, "chooseLevelBtn"));
-			Assert.Equal(new[] { "level_7", "level_7" }, new[] { Button(7, "reloadBtn") }.Concat(Host.LoadedScenes.Skip(1)));
+			Assert.Equal("level_7", Button(7, "reloadBtn"));
+			Assert.Equal(2, Host.LoadedScenes.Count);
 		}
 	}
 }

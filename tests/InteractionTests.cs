@@ -476,5 +476,277 @@ namespace Tests
 			Assert.True(Near(it.transform.position, P.transform.position));
 			Assert.Equal("Untagged", it.tag);
 		}
+
+		static FollowYouInteraction Follower()
+		{
+			var f = Load<FollowYouInteraction>((go, i) =>
+			{
+				go.AddComponent<Animator>();
+				Body(go);
+				i.AnimSpeedName = "speed";
+				i.MessageText = "Coming";
+				i.DisengageMessage = "Bye";
+				i.OutOfBoundsMessage = "Out";
+				i.PenColliderName = "Pen";
+				i.FollowDistance = 2;
+				i.MoveSpeed = 10;
+				i.FollowCam = Pt(-6, 5, -10, go, "FollowCam");
+				Chain(i);
+			});
+			Enter();
+			Host.Run(1.5f);
+			Assert.Equal("Coming", Talk.text);
+			Assert.True(Near(Cam, GameObject.Find("FollowCam").transform.position));
+			return f;
+		}
+
+		[Fact]
+		public void FollowYou_FollowsPlayerIntoPenThenChains()
+		{
+			Follower();
+			var pen = Pt(-6, 1, 10, null, "PenArea");
+			pen.tag = "Pen";
+			Scenes.Box(pen, Vector3.one * 2, true);
+			Enter(new Vector3(-6, 1, 14));
+			Host.Run(0.5f);
+			Assert.True(Trig("It", "speed"));
+			Host.Run(2);
+			Assert.True(fx.activeSelf);
+			Assert.Null(it.GetComponent<FollowYouInteraction>());
+		}
+
+		[Fact]
+		public void FollowYou_DisengagesFarAwayAndStopsOutOfBounds()
+		{
+			Follower();
+			Enter(new Vector3(-6, 1, 40));
+			Assert.Equal("Bye", Talk.text);
+			var at = it.transform.position;
+			Host.Run(1);
+			Assert.Equal(at, it.transform.position);
+			Enter(new Vector3(-6, 1, -6));
+			Scenes.Box(Pt(-6, 1, 0, null, "Fence").AddComponent<StopFollowingCollider>().gameObject, Vector3.one * 2, true);
+			Enter(new Vector3(-6, 1, 0));
+			Assert.Equal("Out", Talk.text);
+			at = it.transform.position;
+			Host.Run(1);
+			Assert.Equal(at, it.transform.position);
+		}
+
+		[Fact]
+		public void StartFire_DropsGlassLightsFireAndEmotes()
+		{
+			var s = Load<StartFireInteraction>((go, i) =>
+			{
+				Body(i.ChemicalGlass = Mk("Glass"));
+				Mk("SmokeParticle", i.ChemicalGlass);
+				Off("Fire1", go);
+				Off("Fire2", go);
+				go.AddComponent<EmotionTrigger>().CharactersToEmote[0] = Mk("Kid", null, typeof(Animator));
+			});
+			Enter();
+			Assert.True(s.ChemicalGlass.GetComponent<Rigidbody>().useGravity);
+			Assert.Null(GameObject.Find("SmokeParticle"));
+			Host.Run(1);
+			Assert.True(it.transform.FindChildByName("Fire2").gameObject.activeSelf);
+			Host.Run(1);
+			Assert.True(Trig("Kid", "trigger_excited"));
+		}
+
+		[Fact]
+		public void FireExtinguisher_SmokesAndJumpsForTenSeconds()
+		{
+			Load<FireExtinguisherInteraction>((go, i) =>
+			{
+				Body(go, false);
+				Mk("SmokeParticles", go);
+			});
+			var smoke = it.transform.FindChildByName("SmokeParticles").gameObject;
+			Assert.False(smoke.activeSelf);
+			Enter();
+			Assert.True(smoke.activeSelf);
+			Assert.True(it.GetComponent<Rigidbody>().velocity.y > 0);
+			Host.Run(10);
+			Assert.False(smoke.activeSelf);
+		}
+
+		[Fact]
+		public void Domino_KnocksOverInTurnHidingControls()
+		{
+			var d = Load<DominoObjectInteraction>((go, i) =>
+			{
+				i.DominoObjects = new[] { Mk("D1"), Mk("D2") };
+				i.JoyStick = GameObject.Find("Move_Turn_Joystick");
+				i.JumpButton = GameObject.Find("JumpButton");
+				Chain(i);
+			});
+			var dominos = d.DominoObjects;
+			Enter();
+			Assert.False(d.JoyStick.activeSelf);
+			Host.Run(0.5f);
+			Assert.Equal(25, Quaternion.Angle(Quaternion.identity, dominos[0].transform.rotation), 1);
+			Host.Run(0.5f);
+			Assert.Equal(25, Quaternion.Angle(Quaternion.identity, dominos[1].transform.rotation), 1);
+			Assert.True(Joy.gameObject.activeSelf && fx.activeSelf);
+			Assert.Null(it.GetComponent<DominoObjectInteraction>());
+		}
+
+		[Fact]
+		public void BuildSandCastle_PunchesPiecesUpThenCheers()
+		{
+			var b = Load<BuildSandCastleInteraction>((go, i) =>
+			{
+				i.SandCastlePieces = new[] { Off("Tower") };
+				i.SandParticles = Off("Sand");
+				i.PartnerAnimator = Mk("Friend", null, typeof(Animator)).GetComponent<Animator>();
+				i.BuildPieceWaitTime = 0.6f;
+				Chain(i);
+			}, "BuildObject");
+			var tower = b.SandCastlePieces[0];
+			Enter();
+			Act();
+			Assert.True(b.SandParticles.activeSelf);
+			Assert.True(Trig("Shadow", "trigger_punch"));
+			Host.Run(1);
+			Assert.True(tower.activeSelf);
+			Assert.True(Trig("Friend", "trigger_excited") && fx.activeSelf);
+			Assert.Equal("Untagged", it.tag);
+		}
+
+		[Fact]
+		public void Drunk_FiltersCameraAfterDelayForAWhile()
+		{
+			var d = Load<DrunkInteraction>((go, i) =>
+			{
+				i.CameraFilter = Camera.main.gameObject.AddComponent<CameraFilterPack_FX_Drunk2>();
+				i.CameraFilter.enabled = false;
+				i.EndDelay = 2;
+			});
+			Enter();
+			Assert.False(d.CameraFilter.enabled);
+			Host.Run(1);
+			Assert.True(d.CameraFilter.enabled);
+			Host.Run(2);
+			Assert.False(d.CameraFilter.enabled);
+		}
+
+		[Fact]
+		public void Emote_EmotesAfterDelayThenChains()
+		{
+			Load<EmoteInteraction>((go, i) =>
+			{
+				go.tag = "MoveAwayObject";
+				go.AddComponent<EmotionTrigger>().CharactersToEmote[0] = Mk("Kid", null, typeof(Animator));
+				i.Delay = 1;
+				i.RemoveAfterShow = true;
+				Chain(i);
+			});
+			Enter();
+			Assert.False(Trig("Kid", "trigger_excited"));
+			Host.Run(1);
+			Assert.True(Trig("Kid", "trigger_excited") && fx.activeSelf);
+			Assert.Equal("Untagged", it.tag);
+		}
+
+		[Fact]
+		public void EnableObject_ShowsHiddenObjectAfterTimer()
+		{
+			var e = Load<EnableObjectInteraction>((go, i) =>
+			{
+				i.Object = Mk("Lamp");
+				i.DisableOnStart = true;
+				i.Timer = 1;
+				i.RemoveOnComplete = true;
+				Chain(i);
+			});
+			var lamp = e.Object;
+			Assert.False(lamp.activeSelf);
+			Enter();
+			Host.Run(1);
+			Assert.True(lamp.activeSelf && fx.activeSelf);
+			Assert.Null(it.GetComponent<EnableObjectInteraction>());
+		}
+
+		[Fact]
+		public void Jump_JumpsThePlayer()
+		{
+			Load<JumpInteraction>((go, i) => { });
+			Enter();
+			Assert.True(P.GetComponent<Rigidbody>().velocity.y > 1);
+		}
+
+		[Fact]
+		public void MoveCamera_MovesCameraThenGivesItBack()
+		{
+			var m = Load<MoveCameraInteraction>((go, i) =>
+			{
+				i.AutoCamPoint = Pt(20, 5, 20);
+				i.ResetTime = 2;
+				Chain(i);
+			});
+			Enter();
+			Host.Run(1.9f);
+			Assert.True(Near(Cam, m.AutoCamPoint.transform.position));
+			Host.Run(2);
+			Assert.True(Near(Cam, P.transform.position) && fx.activeSelf);
+		}
+
+		[Fact]
+		public void Boy_PutsAwayWhatHeIsDoing()
+		{
+			for (int seed = 0; seed < 2; seed++)
+			{
+				var b = Load<BoyBehavior>((go, i) =>
+				{
+					UnityEngine.Random.InitState(seed);
+					go.AddComponent<Animator>();
+					i.RemoteControl = Mk("Remote");
+					i.Book = Mk("Book");
+					i.Tank = Mk("Tank", null, typeof(SplineAnimator));
+					i.Chair = Mk("Chair").transform;
+				});
+				bool rc = b.Tank.activeSelf;
+				Assert.NotEqual(rc, b.Book.activeSelf);
+				Assert.Equal(rc, b.RemoteControl.activeSelf);
+				Enter();
+				Assert.False(b.RemoteControl.activeSelf || b.Book.activeSelf);
+				Assert.False(b.Tank.activeSelf && b.Tank.GetComponent<SplineAnimator>().enabled);
+			}
+		}
+
+		[Fact]
+		public void BoyClassroom_SitsDown()
+		{
+			Load<BoyClassroomBehavior>((go, i) => { });
+			Enter();
+			Assert.Equal(new Vector3(-6, 0, -6), it.transform.position);
+		}
+
+		[Fact]
+		public void Dad_PuttsUntilInterruptedAndCheersAHoledBall()
+		{
+			var d = Load<DadBehavior>((go, i) =>
+			{
+				go.AddComponent<Animator>();
+				i.GolfClub = Mk("Club");
+				i.RoomObject = Mk("Room");
+				i.BallStartPoint = Pt(10, 0.5f, 0);
+				var ball = Host.NewPrefab("GolfBall");
+				ball.AddComponent<GolfBall>();
+				ball.AddComponent<EmotionTrigger>();
+				Body(ball, false);
+				Scenes.Box(ball, Vector3.one * 0.2f);
+				i.GolfBallPrefab = ball;
+				Scenes.Box(Pt(7, 0.5f, 0, null, "GolfHole"), Vector3.one, true);
+			});
+			var club = d.GolfClub;
+			Host.Run(2.5f);
+			Assert.True(Trig("It", "putter_trigger") && Trig("It", "cheer_trigger"));
+			Enter();
+			Assert.False(club.activeSelf);
+			Assert.Null(it.GetComponent<DadBehavior>());
+			Host.Run(12);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<GolfBall>());
+		}
 	}
 }

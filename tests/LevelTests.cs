@@ -61,7 +61,7 @@ namespace Tests
 				music.playOnAwake = false;
 			}, "kitty", Game.PetType.NotCat, "TopHat", false);
 			Assert.Equal("Kitty", g.PetPlayer.name);
-			Assert.False(Find("Shadow") != null);
+			Assert.Null(Find("Shadow"));
 			Assert.NotNull(g.PetPlayer.transform.FindChildByName("HatPoint").FindChildByName("TopHat(Clone)"));
 			Assert.Equal("Untagged", Find("Post").tag);
 			Assert.Contains("Play Music", Host.Sounds);
@@ -213,13 +213,12 @@ namespace Tests
 			Host.Reset();
 			Level(() =>
 			{
-				var dog = Scenes.Make("Puppy", null, typeof(Animator), typeof(AudioSource));
+				var dog = Scenes.Make("Puppy", null, typeof(Animator), typeof(AudioSource), typeof(PuppyFriend));
 				dog.transform.position = new Vector3(-4, 0.5f, 4);
 				Scenes.Box(dog, Vector3.one * 2, true);
 				var cow = Scenes.Make("Cow", null, typeof(MeshRenderer), typeof(ColliderInteractionTrigger), typeof(AnimalFriendUnlockInteraction));
 				cow.transform.position = new Vector3(-4, 0.5f, -4);
 				Scenes.Box(cow, Vector3.one, true);
-				dog.AddComponent<PuppyFriend>();
 			});
 			LeaderboardServices.Instance.HandleAchievement("achievementBark");
 			Assert.Equal(new[] { "progress achievementBark 100" }, Host.SocialReports);

@@ -27,7 +27,7 @@ namespace Tests
 			Assert.True(g.ActionButton.activeSelf);
 			Player.GetComponent<HandleObjectAction>().HandleAction();
 			Assert.Equal(10, Game.TotalScore);
-			Host.Frames(2);
+			Host.Run(0.2f);
 			Assert.Equal("Yum!", Find("GameTalkText").GetComponent<Text>().text);
 			Assert.True(Anim.GetBool("trigger_eat"));
 			Assert.True(Locked(g));
@@ -89,7 +89,13 @@ namespace Tests
 			Player.transform.position = new Vector3(0, 3, 0);
 			Host.Run(1.5f);
 			Assert.Equal(1, Player.transform.position.y, 1);
-			Assert.True(fps.grounded || fps.canJump);
+			Assert.True(fps.canJump);
+			Host.HoldJoystick(joy, new Vector2(0, 0.5f));
+			Host.Frame();
+			Assert.Equal(0.5f, Anim.GetFloat("move_speed"));
+			Host.ReleaseJoystick(joy);
+			Assert.Equal(0, Anim.GetFloat("move_speed"));
+			Assert.True(Anim.GetBool("trigger_idle"));
 			Host.PressKey(KeyCode.Space);
 			Host.Frame();
 			Assert.True(body.velocity.y > 5);
@@ -104,12 +110,6 @@ namespace Tests
 			Assert.True(Anim.GetBool("trigger_punch"));
 			Host.Run(0.3f);
 			Assert.Equal(2, Player.GetComponent<CapsuleCollider>().height);
-			Host.HoldJoystick(joy, new Vector2(0, 0.5f));
-			Host.Frame();
-			Assert.Equal(0.5f, Anim.GetFloat("move_speed"));
-			Host.ReleaseJoystick(joy);
-			Assert.Equal(0, Anim.GetFloat("move_speed"));
-			Assert.True(Anim.GetBool("trigger_idle"));
 		}
 
 		[Fact]
@@ -132,13 +132,13 @@ namespace Tests
 					Scenes.Box(f, new Vector3(4, 1, 4));
 				}
 			});
-			Assert.False(Find("DoorLabel") != null);
+			Assert.Null(Find("DoorLabel"));
 			Host.Run(1);
 			Assert.Equal("Kitchen", Room());
 			Stand("HallwayFloor");
 			Assert.Equal("Kitchen Hallway TimeTrial DoorLabel", Room());
 			Stand("BedroomFloor");
-			Assert.Equal("Bedroom", Room());
+			Assert.Equal("Bedroom TimeTrial", Room());
 		}
 
 		static void Stand(string floor)

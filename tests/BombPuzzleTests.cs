@@ -60,6 +60,7 @@ namespace Tests
 		[Fact]
 		public void PlayLevelTakeDragDetonateWin()
 		{
+			Host.Reset();
 			Level("level_3", m => { m.bombCount = 1; PlayerPrefs.SetFloat("totalGameTimePassed", 100); });
 			var button = Go("_bomb").GetComponent<Renderer>().material;
 			Assert.Equal(1f, button.color.a);
@@ -92,6 +93,7 @@ namespace Tests
 		[Fact]
 		public void MedalOnlyWithinBombLimitAndOverwritten()
 		{
+			Host.Reset();
 			foreach (var (misses, medal) in new[] { (1, 1), (2, 0) })
 			{
 				Level("level_3", m => { m.bombCount = 3; m.bombUseForMedal = 2; });
@@ -108,6 +110,7 @@ namespace Tests
 		[Fact]
 		public void GoodguyDeadLosesAliveDelaysWin()
 		{
+			Host.Reset();
 			Level("level_3", m => Thing("Friend", "goodguy", new Vector3(2, 0.5f, 0)));
 			Bomb(new Vector3(2, 0, 1));
 			Assert.True(GameOverText.canAnimateLoseScreen);
@@ -126,6 +129,7 @@ namespace Tests
 		[Fact]
 		public void LossByMissedBombsOrRunningOut()
 		{
+			Host.Reset();
 			Level("level_3");
 			Bomb(far);
 			Host.Run(1);
@@ -143,12 +147,11 @@ namespace Tests
 			Assert.False(WinLevelPlane.canAnimateWinScreen);
 		}
 
-		static GameObject[] Npcs(gameManager m)
+		static void Npcs(gameManager m)
 		{
 			m.canCreateNPC = true;
 			m.npc = Enumerable.Range(0, 4).Select(i => { var p = Host.NewPrefab("npc"); Scenes.Box(p, Vector3.one); Scenes.Make("p" + i, p); return p; }).ToArray();
 			m.explosionFx = Enumerable.Range(0, 4).Select(i => Host.NewPrefab("fx" + i)).ToArray();
-			return m.npc;
 		}
 
 		static GameObject Spawned()
@@ -160,6 +163,7 @@ namespace Tests
 		[Fact]
 		public void BonusCreatureSpawnsAndBurstsWhenTapped()
 		{
+			Host.Reset();
 			Level("level_3", m => Npcs(m));
 			Host.Run(4.9f);
 			Assert.Null(Go("NPC-Crow"));
@@ -173,18 +177,21 @@ namespace Tests
 		[Fact]
 		public void BonusCreatureBandsByLevel()
 		{
-			foreach (var (n, name, p) in new[] { (5, "Crow", 0), (6, "Fly", 1), (15, "Fly", 1), (16, "Crow", 0), (21, "Candy", 3), (30, "Alien", 2), (31, null, 0) })
+			Host.Reset();
+			for (int n = 1; n <= 31; n++)
 			{
+				int b = (n - 1) / 5;
 				Level("level_" + n, m => Npcs(m));
 				var npc = Spawned();
-				Assert.Equal(name == null ? null : "NPC-" + name, npc?.name);
-				if (npc != null) Assert.NotNull(npc.transform.Find("p" + p));
+				Assert.Equal(n > 30 ? null : "NPC-" + "Crow Fly Fly Crow Candy Alien".Split()[b], npc?.name);
+				if (npc != null) Assert.NotNull(npc.transform.Find("p" + "011032"[b]));
 			}
 		}
 
 		[Fact]
 		public void SceneNameWithoutDigitsSpawnsNothing()
 		{
+			Host.Reset();
 			Level("bonus", m => Npcs(m));
 			Assert.Null(Spawned());
 			Assert.Contains(Host.Log, l => l.Contains("FormatException"));
@@ -197,8 +204,8 @@ namespace Tests
 		[Fact]
 		public void HudPausesTogglesSoundAndGoesToMenu()
 		{
+			Host.Reset();
 			Level("level_3");
-			PlayerPrefs.SetInt("soundEnabled", 0);
 			float hidden = HudX;
 			Tap("_pauseHUD", 40);
 			Assert.Equal(0, Time.timeScale);
@@ -224,6 +231,7 @@ namespace Tests
 		[Fact]
 		public void HudPauseByKeyAndBackgroundAndReplay()
 		{
+			Host.Reset();
 			Level("level_3");
 			Host.PressKey(KeyCode.P);
 			Host.Frame();
@@ -248,6 +256,7 @@ namespace Tests
 		[Fact]
 		public void HudHiddenPositionFollowsAspect()
 		{
+			Host.Reset();
 			foreach (var (w, h, x) in new[] { (1280, 720, -8.7164f), (1024, 768, -5.9023f), (1200, 800, -7.35f), (1320, 800, -8.35f) })
 			{
 				Level("level_3", null, w, h);
@@ -258,6 +267,7 @@ namespace Tests
 		[Fact]
 		public void LevelObjectivesShowLevelOrMedalLimit()
 		{
+			Host.Reset();
 			foreach (var (n, text) in new[] { ("level_3", "3"), ("level_12", "12") })
 			{
 				Level(n, m =>
@@ -296,10 +306,11 @@ namespace Tests
 		public void NextLevelWorldSelectionEpisodesAndReload()
 		{
 			Host.Reset();
-			foreach (var n in new[] { 5, 10, 15, 20, 25, 30 }) Assert.Equal("WorldSelection", Button(n, "nextLevelBtn"));
-			Assert.Equal("level_30", Button(29, "nextLevelBtn"));
-			foreach (var (n, ep) in new[] { (1, 1), (5, 1), (6, 2), (11, 3), (20, 4), (21, 5), (30, 6), (31, 0) })
-				Assert.Equal(ep == 0 ? "level_31" : "level_Selection_ep" + ep, Button(n, "chooseLevelBtn"));
+			for (int n = 1; n <= 31; n++)
+			{
+				Assert.Equal(n % 5 == 0 && n < 31 ? "WorldSelection" : "level_" + (n + 1), Button(n, "nextLevelBtn"));
+				Assert.Equal(n > 30 ? "level_31" : "level_Selection_ep" + (n + 4) / 5, Button(n, "chooseLevelBtn"));
+			}
 			Assert.Equal("level_7", Button(7, "reloadBtn"));
 			Assert.Equal(2, Host.LoadedScenes.Count);
 		}

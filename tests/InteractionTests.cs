@@ -42,7 +42,6 @@ namespace Tests
 		// Loads "Game" with "It" at (-6,1,-6): a trigger with T, started by ColliderInteractionTrigger, or with an action tag by the action button.
 		static T Load<T>(Action<GameObject, T> setup, string tag = null) where T : Component
 		{
-			Host.Reset();
 			Game.PetName = Game.CurrentAccessory = null;
 			Game.TotalScore = 0;
 			PlayerPrefsX.SetBool("Tutorial", true);
@@ -89,6 +88,7 @@ namespace Tests
 		[Fact]
 		public void Animation_TriggersTargetAndScoresOnce()
 		{
+			Host.Reset();
 			Load<AnimationInteraction>((go, i) =>
 			{
 				var item = go.AddComponent<ItemInteract>();
@@ -105,8 +105,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Trigger_StartsOnlyAnEnabledInteractionForPlayerOrCollideObject()
+		{
+			Host.Reset();
+			var p = Load<ParticleInteraction>((go, i) =>
+			{
+				i.Particles = Off("Smoke");
+				Scenes.Box(Body(Pt(-6, 1, -6, null, "Crate")).gameObject, Vector3.one);
+			});
+			var crate = GameObject.Find("Crate");
+			p.enabled = false;
+			Enter();
+			Assert.False(p.Particles.activeSelf);
+			p.enabled = true;
+			crate.tag = "CollideObject";
+			crate.transform.position = Vector3.one * 20;
+			Enter(Vector3.up);
+			crate.transform.position = it.transform.position;
+			Host.Frames(2);
+			Assert.True(p.Particles.activeSelf);
+		}
+
+		[Fact]
 		public void Particle_ShowsClearsTwinkleAndChains()
 		{
+			Host.Reset();
 			var p = Load<ParticleInteraction>((go, i) =>
 			{
 				i.Particles = Off("Smoke");
@@ -121,6 +144,7 @@ namespace Tests
 		[Fact]
 		public void Simple_PlaysItsClip()
 		{
+			Host.Reset();
 			Load<SimpleInteraction>((go, i) => i.InteractionAudio = new AudioClip { name = "Meow" });
 			Enter();
 			Assert.Contains("Play Meow", Host.Sounds);
@@ -129,6 +153,7 @@ namespace Tests
 		[Fact]
 		public void Speech_ShowsTextHidesItAndChains()
 		{
+			Host.Reset();
 			Load<SpeechInteraction>((go, i) =>
 			{
 				i.MessageText = "Hi";
@@ -147,6 +172,7 @@ namespace Tests
 		[Fact]
 		public void GiveItem_ShowsItemAndTextThenUntags()
 		{
+			Host.Reset();
 			var g = Load<GiveItemInteraction>((go, i) =>
 			{
 				i.Item = Mk("Gift");
@@ -167,6 +193,7 @@ namespace Tests
 		[Fact]
 		public void RecieveItem_ShowsTextAnimatesAndDropsItem()
 		{
+			Host.Reset();
 			var r = Load<RecieveItemInteraction>((go, i) =>
 			{
 				go.AddComponent<Animator>();
@@ -193,8 +220,10 @@ namespace Tests
 		[Fact]
 		public void DropItem_OneAtATimeOrAll()
 		{
+			Host.Reset();
 			foreach (bool all in new[] { false, true })
 			{
+				Host.Reset();
 				var d = Load<DropItemInteraction>((go, i) =>
 				{
 					i.DropAll = all;
@@ -219,6 +248,7 @@ namespace Tests
 		[Fact]
 		public void Push_PushesEnablesAndFreezes()
 		{
+			Host.Reset();
 			var p = Load<PushInteraction>((go, i) =>
 			{
 				Body(go);
@@ -240,17 +270,22 @@ namespace Tests
 		[Fact]
 		public void Popup_LaunchesItemsAndUntags()
 		{
+			Host.Reset();
 			var p = Load<PopupItemInteraction>((go, i) => i.ObjectsToPopup = new[] { Body(Mk("Toy")).gameObject }, "PopupObject");
 			Enter();
 			Act();
 			Host.Frame();
-			Assert.True(p.ObjectsToPopup[0].GetComponent<Rigidbody>().velocity.y > 0);
+			var toy = p.ObjectsToPopup[0];
+			Assert.True(toy.GetComponent<Rigidbody>().velocity.y > 0);
 			Assert.Equal("Untagged", it.tag);
+			Host.Run(5);
+			Assert.True(toy == null);
 		}
 
 		[Fact]
 		public void Scale_ScalesOnceEnablingObjectsWhileInside()
 		{
+			Host.Reset();
 			var s = Load<ScaleInteraction>((go, i) =>
 			{
 				i.ScaleTo = Vector3.one * 3;
@@ -269,6 +304,7 @@ namespace Tests
 		[Fact]
 		public void TurnObject_SwingsDoorThenChains()
 		{
+			Host.Reset();
 			var t = Load<TurnObjectInteraction>((go, i) =>
 			{
 				go.tag = "MoveAwayObject";
@@ -290,6 +326,7 @@ namespace Tests
 		[Fact]
 		public void MoveToPoint_MovesAtOwnHeightThenArrives()
 		{
+			Host.Reset();
 			Load<MoveToPointInteraction>((go, i) =>
 			{
 				Mk("Body", go, typeof(Animator));
@@ -311,9 +348,10 @@ namespace Tests
 		[Fact]
 		public void MoveToMultiPoint_WalksPointsInOrderThenChains()
 		{
+			Host.Reset();
 			Load<MoveToMultiPointInteraction>((go, i) =>
 			{
-				go.AddComponent<Animator>();
+				Mk("Body", go, typeof(Animator));
 				i.MoveToPoints = new[] { Pt(-12, 1, -6), Pt(-12, 1, -12) };
 				i.Speed = 1;
 				i.AnimOnArrival = "idle";
@@ -325,12 +363,13 @@ namespace Tests
 			Assert.False(fx.activeSelf);
 			Host.Run(1.5f);
 			Assert.Equal(new Vector3(-12, 1, -12), it.transform.position);
-			Assert.True(Trig("It", "idle") && fx.activeSelf);
+			Assert.True(Trig("Body", "idle") && fx.activeSelf);
 		}
 
 		[Fact]
 		public void Climb_MovesPlayerLocksControlsAndStandsUpright()
 		{
+			Host.Reset();
 			Load<ClimbObjectInteraction>((go, i) =>
 			{
 				i.MoveToPoints = new[] { Pt(-6, 3, -10) };
@@ -362,12 +401,14 @@ namespace Tests
 		{
 			Assert.Null(P.transform.parent);
 			Assert.True(Near(start, P.transform.position));
+			Assert.False(P.GetComponent<Rigidbody>().isKinematic);
 			Assert.True(shadow.activeSelf);
 		}
 
 		[Fact]
 		public void Ride_CarriesPlayerThenPutsHimBack()
 		{
+			Host.Reset();
 			GameObject seat = null;
 			var start = Ride<RideObjectInteraction>((go, i) =>
 			{
@@ -391,6 +432,7 @@ namespace Tests
 		[Fact]
 		public void SWSSpline_RidesOnThePointWithLoopedAudio()
 		{
+			Host.Reset();
 			GameObject seat = null;
 			var start = Ride<SWSSplineInteraction>((go, i) =>
 			{
@@ -413,17 +455,19 @@ namespace Tests
 		[Fact]
 		public void Drive_JoystickDrivesUntilDisembarkColliderOrStopButton()
 		{
+			Host.Reset();
 			EasyButton stop = null;
 			Vector3 start = Ride<DriveObjectInteraction>((go, i) =>
 			{
-				Body(go);
 				i.RideOnPoint = Pt(-6, 3, -6, go);
 				i.DriveController = go.transform;
 				i.ActionStopButton = stop = Off("Stop", null, typeof(EasyButton)).GetComponent<EasyButton>();
 				i.EnabledObjects = new GameObject[0];
 				i.LimitSpeed = 10;
 				i.ReturnDriveObjectToPosition = true;
-				Scenes.Box(Pt(-6, 1, 2, null, "Gate").AddComponent<DisembarkCollider>().gameObject, Vector3.one, true);
+				var gate = Pt(-6, 1, 2, null, "Gate");
+				gate.AddComponent<DisembarkCollider>();
+				Scenes.Box(Body(gate).gameObject, Vector3.one, true);
 			}, "DriveObject");
 			Assert.Same(it.transform, Joy.YAxisTransform);
 			Assert.True(stop.gameObject.activeSelf);
@@ -446,6 +490,7 @@ namespace Tests
 		[Fact]
 		public void DriveTo_ReachingPointScoresItAndLeavesPlayerThere()
 		{
+			Host.Reset();
 			GameObject goal = null;
 			Ride<DriveToObjectInteraction>((go, i) =>
 			{
@@ -503,6 +548,7 @@ namespace Tests
 		[Fact]
 		public void FollowYou_FollowsPlayerIntoPenThenChains()
 		{
+			Host.Reset();
 			Follower();
 			var pen = Pt(-6, 1, 10, null, "PenArea");
 			pen.tag = "Pen";
@@ -518,6 +564,7 @@ namespace Tests
 		[Fact]
 		public void FollowYou_DisengagesFarAwayAndStopsOutOfBounds()
 		{
+			Host.Reset();
 			Follower();
 			Enter(new Vector3(-6, 1, 40));
 			Assert.Equal("Bye", Talk.text);
@@ -536,6 +583,7 @@ namespace Tests
 		[Fact]
 		public void StartFire_DropsGlassLightsFireAndEmotes()
 		{
+			Host.Reset();
 			var s = Load<StartFireInteraction>((go, i) =>
 			{
 				Body(i.ChemicalGlass = Mk("Glass"));
@@ -556,6 +604,7 @@ namespace Tests
 		[Fact]
 		public void FireExtinguisher_SmokesAndJumpsForTenSeconds()
 		{
+			Host.Reset();
 			Load<FireExtinguisherInteraction>((go, i) =>
 			{
 				Body(go, false);
@@ -573,6 +622,7 @@ namespace Tests
 		[Fact]
 		public void Domino_KnocksOverInTurnHidingControls()
 		{
+			Host.Reset();
 			var d = Load<DominoObjectInteraction>((go, i) =>
 			{
 				i.DominoObjects = new[] { Mk("D1"), Mk("D2") };
@@ -594,6 +644,7 @@ namespace Tests
 		[Fact]
 		public void BuildSandCastle_PunchesPiecesUpThenCheers()
 		{
+			Host.Reset();
 			var b = Load<BuildSandCastleInteraction>((go, i) =>
 			{
 				i.SandCastlePieces = new[] { Off("Tower") };
@@ -616,6 +667,7 @@ namespace Tests
 		[Fact]
 		public void Drunk_FiltersCameraAfterDelayForAWhile()
 		{
+			Host.Reset();
 			var d = Load<DrunkInteraction>((go, i) =>
 			{
 				i.CameraFilter = Camera.main.gameObject.AddComponent<CameraFilterPack_FX_Drunk2>();
@@ -633,6 +685,7 @@ namespace Tests
 		[Fact]
 		public void Emote_EmotesAfterDelayThenChains()
 		{
+			Host.Reset();
 			Load<EmoteInteraction>((go, i) =>
 			{
 				go.tag = "MoveAwayObject";
@@ -651,6 +704,7 @@ namespace Tests
 		[Fact]
 		public void EnableObject_ShowsHiddenObjectAfterTimer()
 		{
+			Host.Reset();
 			var e = Load<EnableObjectInteraction>((go, i) =>
 			{
 				i.Object = Mk("Lamp");
@@ -670,6 +724,7 @@ namespace Tests
 		[Fact]
 		public void Jump_JumpsThePlayer()
 		{
+			Host.Reset();
 			Load<JumpInteraction>((go, i) => { });
 			Enter();
 			Assert.True(P.GetComponent<Rigidbody>().velocity.y > 1);
@@ -678,6 +733,7 @@ namespace Tests
 		[Fact]
 		public void MoveCamera_MovesCameraThenGivesItBack()
 		{
+			Host.Reset();
 			var m = Load<MoveCameraInteraction>((go, i) =>
 			{
 				i.AutoCamPoint = Pt(20, 5, 20);
@@ -694,8 +750,10 @@ namespace Tests
 		[Fact]
 		public void Boy_PutsAwayWhatHeIsDoing()
 		{
+			Host.Reset();
 			for (int seed = 0; seed < 2; seed++)
 			{
+				Host.Reset();
 				var b = Load<BoyBehavior>((go, i) =>
 				{
 					UnityEngine.Random.InitState(seed);
@@ -717,6 +775,7 @@ namespace Tests
 		[Fact]
 		public void BoyClassroom_SitsDown()
 		{
+			Host.Reset();
 			Load<BoyClassroomBehavior>((go, i) => { });
 			Enter();
 			Assert.Equal(new Vector3(-6, 0, -6), it.transform.position);
@@ -725,6 +784,7 @@ namespace Tests
 		[Fact]
 		public void Dad_PuttsUntilInterruptedAndCheersAHoledBall()
 		{
+			Host.Reset();
 			var d = Load<DadBehavior>((go, i) =>
 			{
 				go.AddComponent<Animator>();

@@ -146,8 +146,7 @@ public GameObject RideOnPoint;
 		charController.transform.position = charStartPoint;
 		charController.transform.eulerAngles = charStartRotation;
 
-		if (DriveController.GetComponent<Rigidbody> ())
-			charController.GetComponent<Rigidbody> ().isKinematic = false;
+		charController.GetComponent<Rigidbody> ().isKinematic = false;
 		joystick.XAxisTransform = charController.transform;
 		joystick.YAxisTransform = charController.transform;
 		if(JumpButton)

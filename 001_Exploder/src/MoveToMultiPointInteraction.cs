@@ -72,9 +72,7 @@ public class MoveToMultiPointInteraction : Interaction
             {
             
                 Debug.Log("play idle " + AnimOnArrival);
-                // Unlike the start trigger, this looks up the Animator on the object itself, not
-                // its children.
-                gameObject.GetComponent<Animator>().SetTrigger(AnimOnArrival);
+                gameObject.GetComponentInChildren<Animator>().SetTrigger(AnimOnArrival);
             }
             HandleFollowOnInteraction();
 

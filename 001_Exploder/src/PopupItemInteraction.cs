@@ -28,6 +28,7 @@ public class PopupItemInteraction : Interaction
         }
         // Untagging stops the tag-based lookup from offering this interaction again.
         gameObject.tag = "Untagged";
+        Invoke("DestoryObjects", DestroyAfterSec);
 
     }
 

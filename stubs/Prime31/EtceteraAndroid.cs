@@ -7,15 +7,13 @@ namespace Prime31
     public class AndroidNotificationConfiguration
     {
         public long secondsFromNow;
-        public string title, subtitle, tickerText, largeIcon, smallIcon;
+        public string title, largeIcon, smallIcon;
         public bool vibrate;
 
         public AndroidNotificationConfiguration(long secondsFromNow, string title, string subtitle, string tickerText)
         {
             this.secondsFromNow = secondsFromNow;
             this.title = title;
-            this.subtitle = subtitle;
-            this.tickerText = tickerText;
         }
     }
 

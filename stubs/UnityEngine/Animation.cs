@@ -23,7 +23,6 @@ namespace UnityEngine
 		}
 
 		public void SetTrigger(string name) => Values[name] = 1;
-		public void ResetTrigger(string name) => Values.Remove(name);
 		public void SetBool(string name, bool value) => Values[name] = value ? 1 : 0;
 		public bool GetBool(string name) => GetFloat(name) != 0;
 		public void SetFloat(string name, float value) => Values[name] = value;
@@ -77,7 +76,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying => current != null;
 		public IReadOnlyList<string> Queued
 		{
 			get
@@ -88,13 +86,6 @@ namespace UnityEngine
 		}
 
 		public bool IsPlaying(string name) => current == name;
-
-		public bool Play(string name)
-		{
-			Stop();
-			Begin(name);
-			return true;
-		}
 
 		public AnimationState CrossFadeQueued(string name)
 		{
@@ -108,18 +99,6 @@ namespace UnityEngine
 				queue.Add(name);
 			}
 			return this[name];
-		}
-
-		public void Stop()
-		{
-			Own();
-			foreach (var s in states.Values)
-			{
-				s.enabled = false;
-				s.time = 0;
-			}
-			queue.Clear();
-			current = null;
 		}
 
 		void Begin(string name)

@@ -6,16 +6,15 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length { get; set; }
+		public float length { get; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1;
-		public float pitch { get; set; } = 1;
+		public float pitch { get; } = 1;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		bool playing;
 		float started;
@@ -42,11 +41,6 @@ namespace UnityEngine
 		}
 
 		public void Stop()
-		{
-			playing = false;
-		}
-
-		public void Pause()
 		{
 			playing = false;
 		}

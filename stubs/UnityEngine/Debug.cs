@@ -7,12 +7,8 @@ namespace UnityEngine
 	{
 		static string S(object m) => m?.ToString() ?? "Null";
 		public static void Log(object message) => Host.Write(S(message));
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogWarning(object message) => Host.Write("Warning: " + S(message));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Host.Write("Error: " + S(message));
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Host.Write("Exception: " + exception);
 	}
 }

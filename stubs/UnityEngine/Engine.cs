@@ -11,12 +11,9 @@ namespace UnityEngine
 	{
 		public static float time => (float)Engine.now;
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime => (float)Engine.fixedNow;
 		public static float timeSinceLevelLoad => (float)(Engine.now - Engine.levelStart);
-		public static float realtimeSinceStartup => (float)Engine.real;
 		public static int frameCount { get; internal set; }
 	}
 
@@ -39,7 +36,6 @@ namespace UnityEngine
 	{
 		internal IEnumerator e;
 		internal MonoBehaviour mb;
-		internal string name;
 		internal object wait;
 		internal double until;
 		internal int frame;
@@ -82,7 +78,7 @@ namespace UnityEngine
 	internal static class Engine
 	{
 		internal const double Eps = 1e-6;
-		internal static double now, fixedNow, levelStart, real;
+		internal static double now, fixedNow, levelStart;
 		internal static bool building, inFrame;
 		internal static string scene = "", pending;
 		internal static readonly List<GameObject> objs = new List<GameObject>();
@@ -91,7 +87,6 @@ namespace UnityEngine
 		internal static readonly List<(Object o, double at)> destroys = new List<(Object, double)>();
 		internal static readonly List<AsyncOperation> asyncs = new List<AsyncOperation>();
 		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		internal static readonly List<string> sceneNames = new List<string>();
 		static readonly Dictionary<(Type, string), (MethodInfo none, MethodInfo one)> methods = new Dictionary<(Type, string), (MethodInfo, MethodInfo)>();
 
 		internal class Inv
@@ -99,7 +94,6 @@ namespace UnityEngine
 			internal MonoBehaviour mb;
 			internal string name;
 			internal double due;
-			internal float rate;
 			internal int frame;
 		}
 
@@ -116,8 +110,7 @@ namespace UnityEngine
 			destroys.Clear();
 			asyncs.Clear();
 			builders.Clear();
-			sceneNames.Clear();
-			now = fixedNow = levelStart = real = 0;
+			now = fixedNow = levelStart = 0;
 			scene = "";
 			pending = null;
 		}
@@ -298,10 +291,8 @@ namespace UnityEngine
 			{
 				Time.frameCount++;
 				float s = dt * Time.timeScale, f = Time.fixedDeltaTime;
-				Time.unscaledDeltaTime = dt;
 				Time.deltaTime = s;
 				now += s;
-				real += dt;
 				for (bool more = true; more;)
 				{
 					more = false;
@@ -326,12 +317,7 @@ namespace UnityEngine
 				{
 					if (i.mb.destroyed) invokes.Remove(i);
 					if (!invokes.Contains(i) || i.frame >= Time.frameCount || now < i.due - Eps) continue;
-					if (i.rate > 0)
-					{
-						i.due += i.rate;
-						i.frame = Time.frameCount;
-					}
-					else invokes.Remove(i);
+					invokes.Remove(i);
 					if (!Call(i.mb, i.name)) Debug.LogError("Trying to Invoke method: " + i.mb.GetType().Name + "." + i.name + " couldn't be called.");
 				}
 				Tick(0);

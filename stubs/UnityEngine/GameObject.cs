@@ -16,8 +16,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -38,8 +36,6 @@ namespace UnityEngine
 			Engine.Refresh(this);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type t)
@@ -56,17 +52,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
-		public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type);
 		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().ToArray();
-
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; !(t is null); t = t.p)
-				foreach (var c in t.go.comps.OfType<T>()) return c;
-			return default;
-		}
 
 		IEnumerable<Component> Tree(bool all)
 		{
@@ -75,8 +63,6 @@ namespace UnityEngine
 			foreach (var k in transform.kids.ToArray())
 				foreach (var c in k.go.Tree(all)) yield return c;
 		}
-
-		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
 
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{

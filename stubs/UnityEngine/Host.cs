@@ -32,7 +32,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Time.timeScale = 1;
 			Time.fixedDeltaTime = 0.02f;
-			Time.deltaTime = Time.unscaledDeltaTime = 0;
+			Time.deltaTime = 0;
 			Time.frameCount = 0;
 			SetScreen(1280, 720);
 			Random.InitState(0);
@@ -57,7 +57,6 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build)
 		{
 			Engine.builders[name] = build;
-			if (!Engine.sceneNames.Contains(name)) Engine.sceneNames.Add(name);
 		}
 
 		public static void LoadScene(string name) => Engine.Load(name);
@@ -87,7 +86,7 @@ namespace UnityEngine
 		public static void Click(Vector2 screenPos)
 		{
 			Input.mousePosition = screenPos;
-			Input.down = Input.up = true;
+			Input.down = true;
 		}
 
 		public static void Press(Vector2 screenPos)
@@ -101,10 +100,9 @@ namespace UnityEngine
 		public static void Release()
 		{
 			Input.held = false;
-			Input.up = true;
 		}
 
-		public static void Touch(Vector2 screenPos) => Input.ts = new[] { new Touch { position = screenPos, phase = TouchPhase.Began, tapCount = 1 } };
+		public static void Touch(Vector2 screenPos) => Input.ts = new[] { new Touch { position = screenPos, phase = TouchPhase.Began } };
 		public static void PressKey(KeyCode key) => Input.keys.Add(key);
 
 		public static void SetScreen(int width, int height)

@@ -1,6 +1,5 @@
 // Stand-in for Unity's math types (UnityEngine): vectors, quaternions, colours, rects, bounds, rays, Mathf, Random.
 using System;
-using System.Linq;
 
 namespace UnityEngine;
 
@@ -8,21 +7,9 @@ public struct Vector2
 {
 	public float x, y;
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
-	public static Vector2 zero => new Vector2(0, 0);
-	public static Vector2 one => new Vector2(1, 1);
 	public static Vector2 up => new Vector2(0, 1);
-	public static Vector2 right => new Vector2(1, 0);
 	public float sqrMagnitude => x * x + y * y;
-	public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-	public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-	public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-	public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-	public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-	public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 	public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
 	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
@@ -36,26 +23,20 @@ public struct Vector3
 {
 	public float x, y, z;
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 	public float this[int i] { get => i == 0 ? x : i == 1 ? y : z; set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; } }
 	public static Vector3 zero => new Vector3(0, 0, 0);
 	public static Vector3 one => new Vector3(1, 1, 1);
 	public static Vector3 up => new Vector3(0, 1, 0);
-	public static Vector3 down => new Vector3(0, -1, 0);
 	public static Vector3 left => new Vector3(-1, 0, 0);
 	public static Vector3 right => new Vector3(1, 0, 0);
 	public static Vector3 forward => new Vector3(0, 0, 1);
-	public static Vector3 back => new Vector3(0, 0, -1);
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 	public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-	public void Normalize() { this = normalized; }
-	public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-	public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d) { Vector3 v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 	public static Vector3 Project(Vector3 v, Vector3 n) { float s = Dot(n, n); return s < Mathf.Epsilon ? zero : n * (Dot(v, n) / s); }
 	public static float Angle(Vector3 a, Vector3 b) { float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude); return d < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg; }
@@ -99,7 +80,6 @@ public struct Quaternion
 			else { ey = Math.Atan2(2.0 * (x * z + w * y), 1 - 2.0 * (x * x + y * y)); ez = Math.Atan2(r10, r11); }
 			return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 		}
-		set { this = Euler(value); }
 	}
 	static float Wrap(double r) { float a = Mathf.Repeat((float)(r * 180 / Math.PI), 360); return a >= 359.9999f ? 0 : a; }
 	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
@@ -116,7 +96,6 @@ public struct Quaternion
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 	public static float Angle(Quaternion a, Quaternion b) { float d = Math.Min(Math.Abs(Dot(a, b)), 1); return d > 0.999999f ? 0 : (float)Math.Acos(d) * 2 * Mathf.Rad2Deg; }
 	public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { t = Mathf.Clamp01(t); return Mix(a, b, 1 - t, Dot(a, b) < 0 ? -t : t); }
 	static Quaternion Mix(Quaternion a, Quaternion b, float wa, float wb) => new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).Norm();
 	public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
 	public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
@@ -126,11 +105,6 @@ public struct Quaternion
 		if (d > 0.9995f) return Mix(a, b, 1 - t, sg * t);
 		double th = Math.Acos(d), sn = Math.Sin(th);
 		return Mix(a, b, (float)(Math.Sin((1 - t) * th) / sn), sg * (float)(Math.Sin(t * th) / sn));
-	}
-	public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-	{
-		float a = Angle(from, to);
-		return a == 0 ? to : SlerpUnclamped(from, to, Math.Min(1, maxDegrees / a));
 	}
 	public static Quaternion FromToRotation(Vector3 from, Vector3 to)
 	{
@@ -165,15 +139,7 @@ public struct Color
 	public float r, g, b, a;
 	public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	public static Color white => new Color(1, 1, 1);
-	public static Color black => new Color(0, 0, 0);
 	public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-	public static Color grey => gray;
-	public static Color red => new Color(1, 0, 0);
-	public static Color green => new Color(0, 1, 0);
-	public static Color blue => new Color(0, 0, 1);
-	public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
-	public static Color clear => new Color(0, 0, 0, 0);
-	public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
 	public static bool operator ==(Color x, Color y) { float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a; return dr * dr + dg * dg + db * db + da * da < 1e-10f; }
 	public static bool operator !=(Color x, Color y) => !(x == y);
 	public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
@@ -185,25 +151,14 @@ public struct Rect
 {
 	public float x, y, width, height;
 	public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	public float xMin => x;
-	public float yMin => y;
-	public float xMax => x + width;
-	public float yMax => y + height;
-	public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 }
 
 public struct Bounds
 {
 	public Vector3 center, extents;
-	public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-	public Vector3 size { get => extents * 2; set => extents = value * 0.5f; }
-	public Vector3 min { get => center - extents; set => SetMinMax(value, max); }
-	public Vector3 max { get => center + extents; set => SetMinMax(min, value); }
+	public Vector3 min => center - extents;
+	public Vector3 max => center + extents;
 	public void SetMinMax(Vector3 min, Vector3 max) { extents = (max - min) * 0.5f; center = min + extents; }
-	public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-	public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
-	public void Encapsulate(Vector3 p) => SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p));
-	public void Encapsulate(Bounds o) { Encapsulate(o.min); Encapsulate(o.max); }
 	public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
 }
 
@@ -211,53 +166,27 @@ public struct Ray
 {
 	Vector3 dir;
 	public Vector3 origin { get; set; }
-	public Vector3 direction { get => dir; set => dir = value.normalized; }
+	public Vector3 direction => dir;
 	public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
-	public Vector3 GetPoint(float distance) => origin + dir * distance;
 }
 
 public static class Mathf
 {
-	public const float PI = (float)Math.PI, Infinity = float.PositiveInfinity, NegativeInfinity = float.NegativeInfinity, Epsilon = float.Epsilon;
+	public const float PI = (float)Math.PI, Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
 	public const float Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
 	public static float Abs(float f) => Math.Abs(f);
-	public static int Abs(int i) => Math.Abs(i);
 	public static float Min(float a, float b) => a < b ? a : b;
-	public static int Min(int a, int b) => a < b ? a : b;
-	public static float Min(params float[] v) => v.Length == 0 ? 0 : v.Min();
-	public static int Min(params int[] v) => v.Length == 0 ? 0 : v.Min();
 	public static float Max(float a, float b) => a > b ? a : b;
-	public static int Max(int a, int b) => a > b ? a : b;
-	public static float Max(params float[] v) => v.Length == 0 ? 0 : v.Max();
-	public static int Max(params int[] v) => v.Length == 0 ? 0 : v.Max();
 	public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-	public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 	public static float Clamp01(float v) => Clamp(v, 0, 1);
 	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
 	public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
-	public static float InverseLerp(float a, float b, float v) => a == b ? 0 : Clamp01((v - a) / (b - a));
-	public static float MoveTowards(float c, float target, float d) => Math.Abs(target - c) <= d ? target : c + Math.Sign(target - c) * d;
 	public static float Sqrt(float f) => (float)Math.Sqrt(f);
-	public static float Sin(float f) => (float)Math.Sin(f);
-	public static float Cos(float f) => (float)Math.Cos(f);
 	public static float Tan(float f) => (float)Math.Tan(f);
-	public static float Asin(float f) => (float)Math.Asin(f);
-	public static float Acos(float f) => (float)Math.Acos(f);
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-	public static float Exp(float f) => (float)Math.Exp(f);
-	public static float Log(float f) => (float)Math.Log(f);
 	public static float Floor(float f) => (float)Math.Floor(f);
-	public static float Ceil(float f) => (float)Math.Ceiling(f);
-	public static float Round(float f) => (float)Math.Round(f);
-	public static int FloorToInt(float f) => (int)Math.Floor(f);
-	public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-	public static int RoundToInt(float f) => (int)Math.Round(f);
-	public static float Sign(float f) => f >= 0 ? 1 : -1;
-	public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8);
 	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-	public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Math.Abs(t - length); }
 	public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360); return d > 180 ? d - 360 : d; }
 
 	static readonly int[] perm = MakePerm();
@@ -299,15 +228,4 @@ public static class Random
 	public static float value => rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);
 	public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 	public static float Range(float min, float max) => min + (max - min) * value;
-	public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-	public static Vector2 insideUnitCircle { get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-	public static Vector3 onUnitSphere { get { Vector3 v; do v = insideUnitSphere; while (v.sqrMagnitude < 1e-4f); return v.normalized; } }
-	public static Quaternion rotation
-	{
-		get
-		{
-			float u1 = value, u2 = value * 2 * Mathf.PI, u3 = value * 2 * Mathf.PI, a = Mathf.Sqrt(1 - u1), b = Mathf.Sqrt(u1);
-			return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
-		}
-	}
 }

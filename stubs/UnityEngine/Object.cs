@@ -26,22 +26,14 @@ namespace UnityEngine
 			if (!Gone(o)) Engine.destroys.Add((o, Engine.now + t));
 		}
 
-		public static void DestroyImmediate(Object o) => Engine.Kill(o);
-
 		public static void DontDestroyOnLoad(Object o)
 		{
 			var g = o as GameObject ?? (o as Component)?.gameObject;
 			if (g) g.transform.root.gameObject.keep = true;
 		}
 
-		public static Object Instantiate(Object o) => Clone(o, null, false, null);
-		public static Object Instantiate(Object o, Vector3 p, Quaternion r) => Clone(o, null, true, (p, r));
-		public static Object Instantiate(Object o, Vector3 p, Quaternion r, Transform parent) => Clone(o, parent, true, (p, r));
-		public static Object Instantiate(Object o, Transform parent, bool worldStays = false) => Clone(o, parent, worldStays, null);
 		public static T Instantiate<T>(T o) where T : Object => (T)Clone(o, null, false, null);
 		public static T Instantiate<T>(T o, Vector3 p, Quaternion r) where T : Object => (T)Clone(o, null, true, (p, r));
-		public static T Instantiate<T>(T o, Vector3 p, Quaternion r, Transform parent) where T : Object => (T)Clone(o, parent, true, (p, r));
-		public static T Instantiate<T>(T o, Transform parent, bool worldStays = false) where T : Object => (T)Clone(o, parent, worldStays, null);
 
 		static Object Clone(Object o, Transform parent, bool world, (Vector3 p, Quaternion r)? pose)
 		{
@@ -90,6 +82,5 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object => Found(typeof(T)).Cast<T>().ToArray();
 		public static T FindObjectOfType<T>() where T : Object => (T)Found(typeof(T)).FirstOrDefault();
-		public static Object FindObjectOfType(Type t) => Found(t).FirstOrDefault();
 	}
 }

@@ -4,14 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, Impulse }
 
     [Flags]
     public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
+        public bool enabled { get; } = true;
         public bool isTrigger;
         internal virtual Vector3 Center => Vector3.zero;
         internal virtual Vector3 Size => Vector3.zero;
@@ -63,14 +63,6 @@ namespace UnityEngine
         internal override Vector3 Size => size;
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override Vector3 Center => center;
-        internal override Vector3 Size => Vector3.one * (2 * radius);
-    }
-
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
@@ -98,14 +90,11 @@ namespace UnityEngine
 
         public bool freezeRotation
         {
-            get => (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation;
             set => constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation;
         }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => transform.position = p;
+        public Vector3 position => transform.position;
 
-        // Force/Acceleration wait for the next step (times its length); Impulse/VelocityChange change the velocity now.
+        // Force/Acceleration wait for the next step (times its length); Impulse changes the velocity now.
         void Add(ref Vector3 pending, ref Vector3 vel, Vector3 f, ForceMode mode)
         {
             if (isKinematic) return;
@@ -114,7 +103,6 @@ namespace UnityEngine
             else vel += f;
         }
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => Add(ref accel, ref velocity, f, mode);
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
         public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * f, mode);
         public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) => Add(ref angAccel, ref angularVelocity, t, mode);
 
@@ -157,15 +145,12 @@ namespace UnityEngine
     {
         public Collider collider;
         public Rigidbody rigidbody;
-        public Vector3 relativeVelocity;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
         public Transform transform => gameObject.transform;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
-        public float distance;
         public Collider collider;
         public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
         public Transform transform => rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null;
@@ -192,7 +177,6 @@ namespace UnityEngine
         }
 
         static bool Dynamic(Rigidbody r) => r != null && !r.isKinematic;
-        static Vector3 Vel(Rigidbody r) => r != null ? r.velocity : Vector3.zero;
 
         public static void Simulate(float step)
         {
@@ -237,7 +221,6 @@ namespace UnityEngine
                         events.Add(() => { Send(a, "OnTrigger" + what, b); Send(b, "OnTrigger" + what, a); });
                         continue;
                     }
-                    Vector3 rel = Vel(ra) - Vel(rb);
                     Vector3 n1 = Vector3.zero;
                     n1[axis] = sign;
                     float share = da && db ? 0.5f : 1;
@@ -245,8 +228,8 @@ namespace UnityEngine
                     if (db) Push(rb, -n1, pen * share, lo, hi, rbs);
                     events.Add(() =>
                     {
-                        Send(a, "OnCollision" + what, new Collision { collider = b, rigidbody = rb, relativeVelocity = rel });
-                        Send(b, "OnCollision" + what, new Collision { collider = a, rigidbody = ra, relativeVelocity = -rel });
+                        Send(a, "OnCollision" + what, new Collision { collider = b, rigidbody = rb });
+                        Send(b, "OnCollision" + what, new Collision { collider = a, rigidbody = ra });
                     });
                 }
             foreach (var kv in new List<KeyValuePair<(int, int), Pair>>(pairs))
@@ -303,7 +286,6 @@ namespace UnityEngine
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 c.Box(out Vector3 lo, out Vector3 hi);
                 float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
-                int axis = 0;
                 for (int k = 0; k < 3; k++)
                 {
                     if (Math.Abs(d[k]) < 1e-8f)
@@ -313,24 +295,16 @@ namespace UnityEngine
                     }
                     float a = (lo[k] - o[k]) / d[k], b = (hi[k] - o[k]) / d[k];
                     if (a > b) (a, b) = (b, a);
-                    if (a > t0) { t0 = a; axis = k; }
+                    if (a > t0) t0 = a;
                     t1 = Math.Min(t1, b);
                 }
                 if (t0 > t1 || t0 < 0 || t0 > maxDistance) continue;
-                Vector3 nrm = Vector3.zero;
-                nrm[axis] = d[axis] > 0 ? -1 : 1;
                 maxDistance = t0;
                 found = true;
-                hit = new RaycastHit { point = o + d * t0, normal = nrm, distance = t0, collider = c };
+                hit = new RaycastHit { collider = c };
             }
             return found;
         }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(ray, out _, maxDistance, layerMask);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
         {

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => d[key] = value;
 		public static void SetString(string key, string value) => d[key] = value ?? "";
 		public static bool HasKey(string key) => d.ContainsKey(key);
-		public static void DeleteKey(string key) => d.Remove(key);
-		public static void DeleteAll() => d.Clear();
 
 		// One line a key: kind (i, f, s), key and value, the last two escaped.
 		public static void Save() => File.WriteAllLines(FilePath, d.Select(p =>

@@ -12,16 +12,6 @@ namespace UnityEngine
 		Material shared;
 		int owner;
 
-		public Material sharedMaterial
-		{
-			get { return shared; }
-			set
-			{
-				shared = value;
-				owner = 0;
-			}
-		}
-
 		public Material material
 		{
 			get
@@ -33,11 +23,6 @@ namespace UnityEngine
 					owner = GetInstanceID();
 				}
 				return shared;
-			}
-			set
-			{
-				shared = value;
-				owner = GetInstanceID();
 			}
 		}
 	}
@@ -87,7 +72,6 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		ARGB32 = 5,
 		RGB24 = 3,
 		RGBA32 = 4
 	}
@@ -115,10 +99,6 @@ namespace UnityEngine
 
 		// The stand-in screen is blank, so there is nothing to copy: the pixels stay black.
 		public void ReadPixels(Rect source, int destX, int destY)
-		{
-		}
-
-		public void Apply()
 		{
 		}
 

@@ -9,6 +9,5 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		public static Object Load(string path) => assets.TryGetValue(path, out var o) ? o : null;
 		public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsInstanceOfType(Load(path)) ? Load(path) : null;
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 }

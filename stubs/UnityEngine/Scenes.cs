@@ -6,13 +6,12 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
-		public static Scene GetActiveScene() => new Scene { name = Engine.scene, buildIndex = Engine.sceneNames.IndexOf(Engine.scene) };
+		public static Scene GetActiveScene() => new Scene { name = Engine.scene };
 	}
 }
 
@@ -36,7 +35,7 @@ namespace UnityEngine
 		public static string loadedLevelName => Engine.scene;
 		public static string persistentDataPath { get; internal set; }
 		public static string identifier { get; set; } = "com.example.game";
-		public static string version { get; set; } = "1.0";
+		public static string version { get; } = "1.0";
 		public static void LoadLevel(string name) => SceneManager.LoadScene(name);
 
 		public static AsyncOperation LoadLevelAsync(string name)

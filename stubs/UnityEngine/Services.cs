@@ -39,17 +39,9 @@ namespace UnityEngine
 	{
 		public static void ShowLeaderboardUI() => Report("leaderboard UI");
 
-		public static void ShowAchievementsUI() => Report("achievements UI");
-
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			Report("progress " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture));
-			callback?.Invoke(true);
-		}
-
-		public static void ReportScore(long score, string board, Action<bool> callback)
-		{
-			Report("score " + board + " " + score);
 			callback?.Invoke(true);
 		}
 

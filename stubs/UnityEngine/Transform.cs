@@ -1,12 +1,11 @@
 // Stand-in for Unity's Transform (UnityEngine): the hierarchy and local/world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform p;
 		internal readonly List<Transform> kids = new List<Transform>();
@@ -23,13 +22,12 @@ namespace UnityEngine
 		public Quaternion rotation { get => p is null ? lr : p.rotation * lr; set => lr = p is null ? value : Quaternion.Inverse(p.rotation) * value; }
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => p is null ? ls : Vector3.Scale(p.lossyScale, ls);
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Transform root => p is null ? this : p.root;
 		public int childCount => kids.Count;
 		public Transform GetChild(int i) => kids[i];
-		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 		public Transform parent { get => p; set => SetParent(value); }
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
@@ -74,10 +72,7 @@ namespace UnityEngine
 		}
 
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
 		public void LookAt(Vector3 point) => LookAt(point, Vector3.up);
 
 		public void LookAt(Vector3 point, Vector3 worldUp)
@@ -86,22 +81,11 @@ namespace UnityEngine
 			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			var q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) lr = lr * q;
 			else rotation = q * rotation;
 		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
-		public void Translate(Vector3 v, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(v) : v;
 	}
 }

@@ -3,23 +3,19 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		readonly Task<(byte[] body, string error)> request;
-		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 
 		public WWW(string url)
 		{
-			this.url = url;
-			request = Task.Run(() => Get(url, cancel.Token));
+			request = Task.Run(() => Get(url));
 		}
 
-		public string url { get; }
 		public bool isDone => request.IsCompleted;
 		public override bool keepWaiting => !isDone;
 		public string error => isDone ? request.Result.error : null;
@@ -27,9 +23,7 @@ namespace UnityEngine
 		public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
 		public string data => text;
 
-		public void Dispose() => cancel.Cancel();
-
-		static async Task<(byte[], string)> Get(string url, CancellationToken token)
+		static async Task<(byte[], string)> Get(string url)
 		{
 			// The proxy is read for each request, so a run can set HTTP_PROXY at any time.
 			var proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
@@ -42,9 +36,9 @@ namespace UnityEngine
 			{
 				try
 				{
-					using (var response = await client.GetAsync(url, token))
+					using (var response = await client.GetAsync(url))
 					{
-						var body = await response.Content.ReadAsByteArrayAsync(token);
+						var body = await response.Content.ReadAsByteArrayAsync();
 						return response.IsSuccessStatusCode ? (body, null) : (body, (int)response.StatusCode + " " + response.ReasonPhrase);
 					}
 				}

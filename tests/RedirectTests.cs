@@ -22,7 +22,7 @@ namespace Tests
 			int port = ((IPEndPoint)l.LocalEndpoint).Port;
 			asked = null;
 			if (status == null) l.Stop();
-			else Task.Run(() =>
+			var server = status == null ? Task.Delay(300) : Task.Run(() =>
 			{
 				using var c = l.AcceptTcpClient();
 				var s = c.GetStream();
@@ -43,7 +43,9 @@ namespace Tests
 			});
 			Host.LoadScene("Redirect");
 			Host.Frame();
-			for (int i = 0; i < 100 && !panel.activeSelf; i++)
+			// Frames go on until the panel shows, or until half a second after the answer was sent.
+			var until = DateTime.Now.AddSeconds(20);
+			for (int after = 0; !panel.activeSelf && after < 50 && DateTime.Now < until; after += server.IsCompleted ? 1 : 0)
 			{
 				Host.Frame();
 				Thread.Sleep(10);

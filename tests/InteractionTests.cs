@@ -42,13 +42,9 @@ namespace Tests
 		// Loads "Game" with "It" at (-6,1,-6): a trigger with T, started by ColliderInteractionTrigger, or with an action tag by the action button.
 		static T Load<T>(Action<GameObject, T> setup, string tag = null) where T : Component
 		{
-			Game.PetName = Game.CurrentAccessory = null;
-			Game.TotalScore = 0;
-			PlayerPrefsX.SetBool("Tutorial", true);
 			T c = null;
-			Host.RegisterScene("Game", () =>
+			LevelTests.Level(() =>
 			{
-				Scenes.GameLevel();
 				shadow = Mk("ShadowFollow");
 				it = Pt(-6, 1, -6, null, "It");
 				Scenes.Box(it, Vector3.one * 2, true);
@@ -57,8 +53,6 @@ namespace Tests
 				c = it.AddComponent<T>();
 				setup(it, c);
 			});
-			Host.LoadScene("Game");
-			Host.Frame();
 			return c;
 		}
 

@@ -18,19 +18,16 @@ namespace Tests
 
 		static T Level<T>(Func<T> build)
 		{
-			Game.TotalScore = 0;
-			Game.PetName = "Shadow";
-			Game.CurrentAccessory = null;
-			return Scene(() =>
+			T made = default;
+			LevelTests.Level(() =>
 			{
-				Scenes.GameLevel();
-				GameObject.Find("Floor").tag = "Floor";
 				var g = GameObject.Find("Game").GetComponent<Game>();
 				g.GlassBreakAudioClip = new AudioClip { name = "GlassBreak" };
 				g.CeramicGlassClinkAudioClip = new AudioClip { name = "Clink" };
 				g.TinAudioClip = new AudioClip { name = "Tin" };
-				return build();
+				made = build();
 			});
+			return made;
 		}
 
 		static GameObject Player => GameObject.Find("CharController");

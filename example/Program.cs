@@ -3,20 +3,42 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The start: does the host's part for one level of each part of the game and prints what happens.
+// The start: does the host's part from the start menu into a level of each part of the game and prints what happens.
 public static class Program
 {
 	public static void Main()
 	{
 		Host.Reset(Path.Combine(Path.GetTempPath(), "pet-game-example"));
+		Host.RegisterScene("Loading", Scenes.Loading);
+		Host.RegisterScene("CatDogStart", Scenes.StartMenu);
 		Host.RegisterScene("Game", Scenes.GameLevel);
 		Host.RegisterScene("level_1", Scenes.BombLevel);
+		foreach (var accessory in new[] { "Cap", "Sunglasses" })
+			Host.RegisterAsset("Accessories/" + accessory, new GameObject(accessory));
+
+		Console.WriteLine("== Part 001: scene Loading, then CatDogStart ==");
+		Host.LoadScene("Loading");
+		for (int i = 0; i < 100 && Application.loadedLevelName != "CatDogStart"; i++) Host.Frame();
+		Host.Frame();
+		// The menu's buttons: a pet, a locked accessory unlocked by a rewarded video, then the place House.
+		var menu = StartUI.Instance;
+		menu.IsSinglePlayer = true;
+		menu.ShowPetPanel();
+		menu.PetSelectNext();
+		menu.SelectedPet();
+		menu.AccSelectNext();
+		menu.SelectedAccessory();
+		menu.ShowRewardedVideo();
+		menu.PlaceSelectNext();
+		menu.StartGame();
+		Console.WriteLine("Chosen in the menu: " + Game.PetName + " wearing " + Game.CurrentAccessory + ", place " + menu.PlaceNameLabel.text);
+		for (int i = 0; i < 200 && Application.loadedLevelName != "Game"; i++) Host.Frame();
 
 		Console.WriteLine("== Part 001: scene Game ==");
-		Host.LoadScene("Game");
 		Host.Frames(5);
 		var player = GameObject.Find("CharController");
-		Console.WriteLine("Player: " + Game.Instance.PetPlayer.name);
+		var hat = Game.Instance.PetPlayer.transform.FindChildByName("HatPoint");
+		Console.WriteLine("Player: " + Game.Instance.PetPlayer.name + ", on its hat point: " + (hat.childCount > 0 ? hat.GetChild(0).name : "nothing"));
 		// Walk the pet forward into the ball's interaction trigger.
 		for (int i = 0; i < 60 && Game.TotalScore == 0; i++)
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -46,6 +47,49 @@ public static class Scenes
 		return pet;
 	}
 
+	/// Part 001's first scene "Loading": it loads the start menu, showing the progress on its label.
+	public static void Loading()
+	{
+		Make<Loading>("Loading").LoadLevelLabel = Make<Text>("LoadLevelLabel");
+	}
+
+	/// Part 001's start-menu scene "CatDogStart", as StartUI expects it: its panels and texts, dogs and a
+	/// cat, accessories, places, the rating, notification and sound objects.
+	public static void StartMenu()
+	{
+		var music = MainCamera(new Vector3(0, 1, -10), Vector3.zero).GetComponent<AudioSource>();
+		music.clip = new AudioClip { name = "Music" };
+		music.loop = true;
+		Make("Services", null, typeof(AdMediation));
+		var canvas = Make("Canvas");
+		var ui = Make("StartUI", null, typeof(StartUI), typeof(IAPStoreManager)).GetComponent<StartUI>();
+		foreach (var f in typeof(StartUI).GetFields(BindingFlags.Instance | BindingFlags.Public))
+			if (f.FieldType == typeof(GameObject)) f.SetValue(ui, Make(f.Name, canvas));
+			else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(ui, Make(f.Name, canvas, f.FieldType).GetComponent(f.FieldType));
+		Make<Text>("UnlockAllLabel", ui.IAPBuyPanel);
+		foreach (var p in new[] { ui.PhotoPanel, ui.MultiplayerLevelPanel, ui.LoadLevelText.gameObject, ui.LevelProgressPanel }) p.SetActive(false);
+		GameObject dogs = Make("Dogs"), cats = Make("Cats");
+		ui.Pets = ui.Dogs = new[] { Pet("Shadow", dogs), Pet("Sammy", dogs), Pet("Buddy", dogs), Pet("Kitty", cats) };
+		var accs = Make("Accessories");
+		ui.Accessories = new[] { Make("None", accs), Make("Cap", accs), Make("Sunglasses", accs) };
+		var places = Make("Places");
+		ui.Places = Array.ConvertAll(new[] { "Beach", "House", "Garden", "ComingSoon" }, n => Make(n, places));
+		foreach (var p in ui.Places) Make("PetSitPoint", p).transform.localPosition = new Vector3(0, 0, 2);
+		ui.Places[0].AddComponent<EnableProps>().Props = new[] { Make("Ball", ui.Places[0]), Make("Kite", ui.Places[0]) };
+		var rate = Make<Rate>("Rate");
+		rate.RatePanel = Make("RatePanel", canvas);
+		rate.BadRatePanel = Make("BadRatePanel", canvas);
+		rate.RatePanel.SetActive(false);
+		rate.BadRatePanel.SetActive(false);
+		var notes = Make<NotificationService>("Notifications");
+		notes.SetOnStart = true;
+		notes.DefaultNumSec = 86400;
+		var sound = Make<SoundToggle>("SoundToggle");
+		sound.SoundIcon = Make<Image>("SoundIcon", canvas);
+		sound.SoundOnSprite = new Sprite { name = "on" };
+		sound.SoundOffSprite = new Sprite { name = "off" };
+	}
+
 	/// Part 001's level scene "Game": the objects that Game, HandleObjectAction and the interactions
 	/// find by name, one scorable item with a trigger interaction and one tagged action object.
 	public static void GameLevel()
@@ -65,7 +109,7 @@ public static class Scenes
 			typeof(JoystickEventMecanim), typeof(HandleObjectAction), typeof(CatSoundEffects));
 		player.tag = "Player";
 		player.transform.position = new Vector3(0, 1, 0);
-		var pets = new[] { Pet("Shadow", player), Pet("Kitty", player) };
+		var pets = Array.ConvertAll(new[] { "Shadow", "Sammy", "Buddy", "Kitty" }, n => Pet(n, player));
 
 		var joystick = Make<EasyJoystick>("Move_Turn_Joystick");
 		joystick.speed = new Vector2(90, 5);
@@ -156,8 +200,12 @@ public static class Scenes
 		hud.soundButton = Make("_sound", hud.gameObject, typeof(MeshRenderer));
 		hud.soundBtnTextures = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
 		hud.pausePlane = Make("PausePlane");
+		float z = 2;
 		foreach (var button in new[] { hud.soundButton, Make("_pauseHUD", hud.gameObject), Make("_replay", hud.gameObject), Make("_menu", hud.gameObject) })
+		{
 			Box(button, Vector3.one);
+			button.transform.localPosition = new Vector3(0, 0, z += 2);
+		}
 
 		Make("WinLevelPlane", null, typeof(WinLevelPlane));
 		Make("GameOverText", null, typeof(GameOverText));

@@ -17,8 +17,6 @@ namespace Tests
 			Host.RegisterScene(name, () =>
 			{
 				Scenes.BombLevel();
-				int z = 2;
-				foreach (var b in new[] { "_sound", "_pauseHUD", "_replay", "_menu" }) GameObject.Find(b).transform.localPosition = new Vector3(0, 0, z += 2);
 				extra?.Invoke(UnityEngine.Object.FindObjectOfType<gameManager>());
 			});
 			Host.LoadScene(name);

@@ -136,12 +136,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Simple_PlaysItsClip()
+		public void Simple_PlaysItsClipAgainOnlyAfterItEnded()
 		{
 			Host.Reset();
-			Load<SimpleInteraction>((go, i) => i.InteractionAudio = new AudioClip { name = "Meow" });
+			Load<SimpleInteraction>((go, i) => i.InteractionAudio = new AudioClip { name = "Meow", length = 1 });
 			Enter();
-			Assert.Contains("Play Meow", Host.Sounds);
+			Enter(Vector3.up);
+			Enter();
+			Assert.Single(Host.Sounds, "Play Meow");
+			Enter(Vector3.up);
+			Host.Run(1);
+			Enter();
+			Assert.Equal(2, Host.Sounds.FindAll(s => s == "Play Meow").Count);
 		}
 
 		[Fact]

@@ -61,6 +61,7 @@ namespace Tests
 			string s = "q\" b\\ s/ \b\f\n\r\t \u00e9A\u0001";
 			Assert.Equal(s, root["k\"ey"].Value);
 			Assert.Equal(s, JSON.Parse(root.ToString())["k\"ey"].Value);
+			Assert.Equal(s, JSON.Parse(root.ToJSON(0))["k\"ey"].Value);
 			Assert.Equal("a\\\"b\\\\\\n", JSONNode.Escape("a\"b\\\n"));
 			Assert.Equal(-1500f, root["v"][0].AsFloat);
 			Assert.Equal("null", root["v"][1].Value);

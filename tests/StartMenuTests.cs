@@ -6,13 +6,20 @@ using Prime31;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Tests.StartMenuScene;
 using Object = UnityEngine.Object;
 
 namespace Tests
 {
 	public class StartMenuTests
 	{
+		static StartUI Open()
+		{
+			Host.RegisterScene("CatDogStart", Scenes.StartMenu);
+			Host.LoadScene("CatDogStart");
+			Host.Frame();
+			return StartUI.Instance;
+		}
+
 		static StartUI Pets()
 		{
 			var ui = Open();
@@ -143,14 +150,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void StartGameWithDogAndNoAccessoryKeepsTheLastAccessory()
+		public void StartGameWithDogAndNoAccessoryTakesOffTheLastAccessory()
 		{
 			Host.Reset();
 			Game.CurrentAccessory = "Cap";
 			var ui = Places(Pets());
 			ui.StartGame();
 			Host.Run(2);
-			Assert.Equal(("Shadow", Game.PetType.NotCat, "Cap"), (Game.PetName, Game.CurrentPetType, Game.CurrentAccessory));
+			Assert.Equal(("Shadow", Game.PetType.NotCat, "None"), (Game.PetName, Game.CurrentPetType, Game.CurrentAccessory));
+			Assert.Equal("None", PlayerPrefs.GetString("CurrentAccessory"));
 			Assert.Equal("Beach", Host.LoadedScenes.Last());
 		}
 
@@ -208,6 +216,20 @@ namespace Tests
 			ui.BuyRemoveAds();
 			Assert.Empty(Bought().Intersect(new[] { IAPStoreManager.PetsUnlockId, IAPStoreManager.RemoveAdsKey, "pet_kitty" }));
 			Assert.Single(Host.LoadedScenes);
+		}
+
+		[Fact]
+		public void PurchaseApprovedAfterAFailedOneGivesTheRewardOnce()
+		{
+			Host.Reset();
+			var ui = Pets();
+			ui.PetSelectPrev();
+			ui.SelectedPet();
+			ui.UnlockAll();
+			GoogleIAB.ApprovePurchase(IAPStoreManager.PetsUnlockId);
+			ui.UnlockAll();
+			Assert.True(ui.AccChoosePanel.activeSelf && !ui.MultiplayerLevelPanel.activeSelf);
+			Assert.DoesNotContain(Bought(), id => id.StartsWith(IAPStoreManager.AccsPrefix) && id != "accs_none");
 		}
 
 		[Fact]
@@ -340,11 +362,10 @@ namespace Tests
 		public void LoadingSceneLoadsStartMenuWithProgress()
 		{
 			Host.Reset();
-			Text label = null;
-			Host.RegisterScene("Loading", () => Scenes.Make<Loading>("Loading").LoadLevelLabel = label = Scenes.Make<Text>("Label"));
-			Host.RegisterScene("CatDogStart", Build);
+			Host.RegisterScene("Loading", Scenes.Loading);
+			Host.RegisterScene("CatDogStart", Scenes.StartMenu);
 			Host.LoadScene("Loading");
-			Assert.Contains("LOADING... 60%", RunUntilLoaded(label));
+			Assert.Contains("LOADING... 60%", RunUntilLoaded(Object.FindObjectOfType<Loading>().LoadLevelLabel));
 			Assert.Equal("CatDogStart", Host.LoadedScenes.Last());
 			Assert.True(StartUI.Instance);
 		}

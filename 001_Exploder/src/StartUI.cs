@@ -524,9 +524,8 @@ public class StartUI : MonoBehaviour {
     bool IsAmazonUnderground;
 
     public void UnlockAll() {
-        IAPStoreManagerInstance.OnPurchaseSuccessful += () => {
-            GiveReward();
-        };
+        IAPStoreManagerInstance.OnPurchaseSuccessful -= GiveReward;
+        IAPStoreManagerInstance.OnPurchaseSuccessful += GiveReward;
 
         if (currentItemId.StartsWith(IAPStoreManager.PetPrefix)) {
             IAPStoreManager.HandlePurchase(IAPStoreManager.PetsUnlockId);
@@ -571,9 +570,9 @@ public class StartUI : MonoBehaviour {
     }
 
     public void StartGame() {
+        Game.CurrentAccessory = Accessories[currentAccIndex].name;
+        PlayerPrefs.SetString("CurrentAccessory", Game.CurrentAccessory);
         if (Accessories[currentAccIndex].name.ToLower() != "none") {
-            Game.CurrentAccessory = Accessories[currentAccIndex].name;
-            PlayerPrefs.SetString("CurrentAccessory", Game.CurrentAccessory);
             Analytics.CustomEvent("level", new System.Collections.Generic.Dictionary<string, object> {
                 { "CurrentAccessory", Game.CurrentAccessory }
             });

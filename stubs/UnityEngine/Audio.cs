@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length { get; }
+		public float length { get; set; }
 	}
 
 	public class AudioSource : Behaviour
@@ -28,7 +28,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying => playing && clip != null && (loop || clip.length <= 0 || time < clip.length);
+		public bool isPlaying => playing && clip != null && (loop || time < clip.length);
 
 		public void Play()
 		{

@@ -205,7 +205,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void UnpaidPurchasesFailAndClosePanel()
+		public void UnpaidPurchasesFailAndClosePanelThenAnApprovedOneRewardsOnce()
 		{
 			Host.Reset();
 			var ui = Pets();
@@ -216,16 +216,6 @@ namespace Tests
 			ui.BuyRemoveAds();
 			Assert.Empty(Bought().Intersect(new[] { IAPStoreManager.PetsUnlockId, IAPStoreManager.RemoveAdsKey, "pet_kitty" }));
 			Assert.Single(Host.LoadedScenes);
-		}
-
-		[Fact]
-		public void PurchaseApprovedAfterAFailedOneGivesTheRewardOnce()
-		{
-			Host.Reset();
-			var ui = Pets();
-			ui.PetSelectPrev();
-			ui.SelectedPet();
-			ui.UnlockAll();
 			GoogleIAB.ApprovePurchase(IAPStoreManager.PetsUnlockId);
 			ui.UnlockAll();
 			Assert.True(ui.AccChoosePanel.activeSelf && !ui.MultiplayerLevelPanel.activeSelf);

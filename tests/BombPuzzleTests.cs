@@ -245,6 +245,9 @@ namespace Tests
 			Host.PauseApp(false);
 			Host.PauseApp(true);
 			Host.Frames(40);
+			Assert.Equal(0, Time.timeScale);
+			Assert.Equal(-4.7f, HudX, 2);
+			Tap("_pauseHUD", 40);
 			Assert.Equal(1, Time.timeScale);
 			Assert.Equal(hidden, HudX, 2);
 			Tap("_replay");

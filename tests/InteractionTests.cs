@@ -485,6 +485,11 @@ namespace Tests
 			Host.PressButton(stop);
 			Back(start);
 			Assert.False(stop.gameObject.activeSelf);
+			it.GetComponent<DriveObjectInteraction>().ActionStopButton = null;
+			Act();
+			Host.HoldJoystick(Joy, Vector2.up);
+			Until(() => !P.transform.parent);
+			Back(start);
 		}
 
 		[Fact]
@@ -500,7 +505,6 @@ namespace Tests
 				i.RideOnPoint = Pt(-6, 3, -6, go);
 				i.DriveController = go.transform;
 				i.JumpButton = GameObject.Find("JumpButton");
-				i.ActionStopButton = Off("Stop", null, typeof(EasyButton)).GetComponent<EasyButton>();
 				i.DirectionalArrow = Mk("Arrow");
 				i.MessageText = "Drive to the shed";
 				goal = Pt(-6, 1, 2, null, "Shed");

@@ -97,7 +97,7 @@ namespace Tests
 			Assert.Equal(0, Anim.GetFloat("move_speed"));
 			Assert.True(Anim.GetBool("trigger_idle"));
 			Host.PressKey(KeyCode.Space);
-			Host.Frame();
+			Host.Frames(2);
 			Assert.True(body.velocity.y > 5);
 			Assert.True(Anim.GetBool("jumping"));
 			Assert.False(fps.canJump);
@@ -110,6 +110,15 @@ namespace Tests
 			Assert.True(Anim.GetBool("trigger_punch"));
 			Host.Run(0.3f);
 			Assert.Equal(2, Player.GetComponent<CapsuleCollider>().height);
+			Host.Run(1);
+			Player.transform.position = new Vector3(0, 50, 0);
+			var events = Player.GetComponent<JoystickEventMecanim>();
+			events.HandleJump();
+			events.StopJump();
+			Host.Run(0.2f);
+			Host.HoldJoystick(joy, new Vector2(0, 0.5f));
+			Host.Frame();
+			Assert.Equal(0.5f, Anim.GetFloat("move_speed"));
 		}
 
 		[Fact]

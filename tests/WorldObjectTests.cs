@@ -308,12 +308,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_SetAmbient_BrightensTheSceneAmbientOneAndAHalfTimesPerInstance()
+		public void Job23_SetAmbient_SetsTheSceneAmbientToItsColor()
 		{
 			Host.Reset();
 			RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
-			Scene(() => Scenes.Make("Light", null, typeof(SetAmbient), typeof(SetAmbient)));
-			Assert.Equal(0.45f, RenderSettings.ambientLight.r, 4);
+			Scene(() => Scenes.Make("Light", null, typeof(SetAmbient)).GetComponent<SetAmbient>().ambient = new Color(0.3f, 0.4f, 0.5f, 1));
+			Assert.Equal(new Color(0.3f, 0.4f, 0.5f, 1), RenderSettings.ambientLight);
 		}
 
 		[Fact]
@@ -354,7 +354,7 @@ namespace Tests
 			t.localEulerAngles = new Vector3(0, 30, 0);
 			t.localScale = Vector3.one * 2;
 			t.ResetTransformation();
-			Assert.Equal(Vector3.zero, t.position);
+			Assert.Equal(Vector3.zero, t.localPosition);
 			Assert.Equal(Quaternion.identity, t.localRotation);
 			Assert.Equal(Vector3.one, t.localScale);
 		}

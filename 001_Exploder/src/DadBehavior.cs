@@ -112,7 +112,7 @@ public class DadBehavior : PeopleBehavior
 
     void OnDisable()
     {
-        StopCoroutine(HandleGolf());
+        StopAllCoroutines();
     }
 
 }

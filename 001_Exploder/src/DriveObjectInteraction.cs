@@ -129,9 +129,8 @@ public GameObject RideOnPoint;
 			}
 		}
 
-		// ActionStopButton is used here without a null check, even though HandleInteraction checks
-		// it.
-		ActionStopButton.gameObject.SetActive (false);
+		if (ActionStopButton != null)
+			ActionStopButton.gameObject.SetActive (false);
 
 		if (ReturnDriveObjectToPosition) {
 			transform.position = driveStartPoint;

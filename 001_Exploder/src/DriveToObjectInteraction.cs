@@ -143,7 +143,8 @@ public class DriveToObjectInteraction : Interaction {
 
 	public void Disembark () {
 		
-		ActionStopButton.gameObject.SetActive (false);
+		if (ActionStopButton != null)
+			ActionStopButton.gameObject.SetActive (false);
 		
 		if (ReturnDriveObjectToPosition) {
 			transform.position = driveStartPoint;

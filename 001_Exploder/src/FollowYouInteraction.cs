@@ -117,7 +117,7 @@ public class FollowYouInteraction:Interaction {
 	void OnTriggerEnter (Collider col) {
 
 		// PenColliderName is compared against the tag of the collider, not its name.
-		if (col.tag == PenColliderName) {
+		if (col.tag == PenColliderName && target != null) {
 			Debug.Log ("FollowYouInteraction OnTriggerEnter " + PenColliderName);
 			following = false;
 			if (GetComponent<ItemInteract> () != null) {

@@ -609,7 +609,7 @@ public static class GameExtensions
 
 	public static void ResetTransformation(this Transform trans)
 	{
-		trans.position = Vector3.zero;
+		trans.localPosition = Vector3.zero;
 		trans.localRotation = Quaternion.identity;
 		trans.localScale = new Vector3(1, 1, 1);
 	}

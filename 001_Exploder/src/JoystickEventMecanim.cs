@@ -94,8 +94,9 @@ public class JoystickEventMecanim : MonoBehaviour
             return;
         }
         PetAnimator.SetBool("jumping", false);
-        // Idle is only forced when StartJumping has already run; a StopJump inside the 0.1 s
-        // window clears only the Animator bool.
+        // A StopJump inside the 0.1 s window cancels StartJumping, so no jump is left marked.
+        CancelInvoke("StartJumping");
+        // Idle is only forced when StartJumping has already run.
         if (IsJumping)
         {
             AnimIdle();

@@ -28,13 +28,14 @@ public class PuppyFriend : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs for any collider leaving, not just the player, so any exit puts the dog back to sleep
-	/// and stops the sound.
+	/// The player leaving puts the dog back to sleep and stops the sound.
 	/// </summary>
 	void OnTriggerExit(Collider collision) {
-		GetComponent<Animator>().SetBool("IsSleeping", true);
-		GetComponent<Animator>().SetTrigger("trigger_sleep");
-		GetComponent<AudioSource>().playOnAwake = false;
-		GetComponent<AudioSource>().Stop();
+		if(collision.tag == "Player") {
+			GetComponent<Animator>().SetBool("IsSleeping", true);
+			GetComponent<Animator>().SetTrigger("trigger_sleep");
+			GetComponent<AudioSource>().playOnAwake = false;
+			GetComponent<AudioSource>().Stop();
+		}
 	}
 }

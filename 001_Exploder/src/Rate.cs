@@ -9,6 +9,10 @@ public class Rate : MonoBehaviour {
 		// With the customized prompt view on, UniRate reports its prompt through
 		// OnPromptedForRating, so RatePanel is shown here instead.
 		UniRate.Instance.useCustomizedPromptView = true;
+	}
+
+	void OnEnable ()
+	{
 		UniRate.Instance.OnPromptedForRating += ShowRatingPrompt;
 	}
 

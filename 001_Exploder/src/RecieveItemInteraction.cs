@@ -56,8 +56,8 @@ public class RecieveItemInteraction : Interaction
 
     void HideBubble()
     {
-
-        // Runs 5 s later even without a message, so SpeedBubbleLabel must be assigned.
-        SpeedBubbleLabel.enabled = false;
+        // Runs 5 s later even without a message.
+        if (SpeedBubbleLabel != null)
+            SpeedBubbleLabel.enabled = false;
     }
 }

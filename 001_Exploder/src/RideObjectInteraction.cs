@@ -79,7 +79,8 @@ public class RideObjectInteraction : Interaction
             val = val * val * 0.3f;
 
             val = val * .2f;
-            // Repeats forever; the value tween below shrinks its angle to zero over 5 s.
+            // Repeats until ReturnToStart cancels it; the value tween below shrinks its angle to
+            // zero over 5 s.
             LTDescr shakeTween = LeanTween.rotateAroundLocal(gameObject, Vector3.right, val, 0.32f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(-1);
 
             LeanTween.value(gameObject, val, 0, 5f).setOnUpdate((float val2) =>
@@ -105,6 +106,8 @@ public class RideObjectInteraction : Interaction
         // Unparent before physics returns so the player does not keep following the ride.
         charController.transform.parent = null;
         charController.GetComponent<Rigidbody>().isKinematic = false;
+        if (RandomShake)
+            LeanTween.cancel(gameObject);
 
         if (spineAnimator != null && StopSplineOnFinish)
         {

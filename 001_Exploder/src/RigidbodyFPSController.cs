@@ -14,6 +14,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 	public float gravity = 10;
 	public bool canJump = true;
 	public float jumpHeight = 2;
+	bool jumpPressed;
 	
 	/// <summary>
 	/// Frozen rotation keeps collisions from tipping the body. Built-in gravity is off because
@@ -42,7 +43,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 			if(joystickEvent != null){
 				joystickEvent.StopJump();
 			}
-			if (Input.GetKeyDown("space")) {
+			if (jumpPressed) {
 				Jump();
 			}
 		}
@@ -50,6 +51,15 @@ public class RigidbodyFPSController : MonoBehaviour {
 		// Scaling by mass gives the same downward acceleration whatever the body's mass.
 		GetComponent<Rigidbody>().AddForce(new Vector3 (0, -gravity * GetComponent<Rigidbody>().mass, 0));
 		grounded = false;
+		jumpPressed = false;
+	}
+	
+	/// <summary>
+	/// A key press lasts one frame, which may have no physics step, so it is kept for the next one.
+	/// </summary>
+	void Update () {
+		if (Input.GetKeyDown("space"))
+			jumpPressed = true;
 	}
 	
 	/// <summary>

@@ -77,7 +77,8 @@ public class SWSSplineInteraction : Interaction
             val = val * val * 0.3f;
 
             val = val * .2f;
-            // Loops forever; the value tween below fades its angle to zero over 5 s.
+            // Loops until ReturnToStart cancels it; the value tween below fades its angle to zero
+            // over 5 s.
             LTDescr shakeTween = LeanTween.rotateAroundLocal(gameObject, Vector3.right, val, 0.32f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(-1);
 
             LeanTween.value(gameObject, val, 0, 5f).setOnUpdate((float val2) =>
@@ -103,6 +104,8 @@ public class SWSSplineInteraction : Interaction
         // Unparent before re-enabling physics so the player stops moving with the ride.
         charController.transform.parent = null;
         charController.GetComponent<Rigidbody>().isKinematic = false;
+        if (RandomShake)
+            LeanTween.cancel(gameObject);
 
         if (spineAnimator != null && StopSplineOnFinish)
         {

@@ -6,8 +6,7 @@ public class SetAmbient : MonoBehaviour {
 	public Color ambient;
 	
 	protected void Start() {
-		// Each instance multiplies the scene-wide ambient, so two instances compound to 2.25.
-		RenderSettings.ambientLight *= 1.5f;
+		RenderSettings.ambientLight = ambient;
 	}
 	
 }

@@ -147,12 +147,12 @@ public class HudManagaer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Going to the background toggles pause like the back key. If the game was already paused,
-	/// this unpauses it.
+	/// Going to the background pauses like the back key and toggles the sidebar. If the game is
+	/// already paused, it stays paused as it is.
 	/// </summary>
 	public virtual void OnApplicationPause (bool _pauseStatus)
 	{
-		if (_pauseStatus)
+		if (_pauseStatus && currentPage != Page.PAUSE)
 		{
 			print ("paused");
 			switch (currentPage)

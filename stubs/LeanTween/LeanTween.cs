@@ -139,6 +139,11 @@ public static class LeanTween
     {
         return Add(LTDescr.Kind.Value, go, new Vector3(from, 0, 0), new Vector3(to, 0, 0), time);
     }
+
+    public static void cancel(GameObject go)
+    {
+        tweens.RemoveAll(tw => tw.go == go);
+    }
 }
 
 class LeanTweenTicker : MonoBehaviour

@@ -41,6 +41,7 @@ namespace UnityEngine
 
 		public void Invoke(string method, float time) => Add(method, time);
 		void Add(string m, float t) => Engine.invokes.Add(new Engine.Inv { mb = this, name = m, due = Engine.now + t, frame = Time.frameCount });
+		public void CancelInvoke(string method) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.mb, this) && i.name == method);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Start(routine);
 
@@ -58,6 +59,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) => Stop(c => c.e == routine);
+		public void StopAllCoroutines() => Stop(c => true);
 
 		void Stop(Func<Coroutine, bool> which)
 		{

@@ -49,7 +49,7 @@ namespace Tests
 		static string Label => Game.Instance.ScoreTextParent.GetComponentsInChildren<Text>().Last().text;
 
 		[Fact]
-		public void Job15_LevelStartsWithChosenPetAccessoryTutorialAndMusic()
+		public void LevelStartsWithChosenPetAccessoryTutorialAndMusic()
 		{
 			Host.Reset();
 			Host.RegisterAsset("Accessories/TopHat", new GameObject("TopHat"));
@@ -94,7 +94,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job16_ScoringFillsProgressUnlocksNextPlaceAndLoadsIt()
+		public void ScoringFillsProgressUnlocksNextPlaceAndLoadsIt()
 		{
 			Host.Reset();
 			var g = Level(() =>
@@ -170,7 +170,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job17_TimeTrialCountsDownAndShowsItsOwnScore()
+		public void TimeTrialCountsDownAndShowsItsOwnScore()
 		{
 			Host.Reset();
 			var g = Level(() =>
@@ -208,7 +208,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job18_AchievementsPuppyAndAnimalHeadReport()
+		public void AchievementsPuppyAndAnimalHeadReport()
 		{
 			Host.Reset();
 			Level(() =>

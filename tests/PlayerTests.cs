@@ -19,7 +19,7 @@ namespace Tests
 		static bool Locked(Game g) => !g.Joystick.GetComponent<EasyJoystick>().enable && !g.JumpButton.activeSelf && !g.HitButton.activeSelf;
 
 		[Fact]
-		public void Job19_ActionButtonScoresRunsInteractionAndLocksControls()
+		public void ActionButtonScoresRunsInteractionAndLocksControls()
 		{
 			Host.Reset();
 			var g = Level();
@@ -72,7 +72,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job20_ControllerFallsJumpsPunchesAndJoystickDrivesTheAnimator()
+		public void ControllerFallsJumpsPunchesAndJoystickDrivesTheAnimator()
 		{
 			Host.Reset();
 			var g = Level(() =>
@@ -122,7 +122,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job21_RoomRendererShowsTheRoomOfTheFloorUnderThePlayer()
+		public void RoomRendererShowsTheRoomOfTheFloorUnderThePlayer()
 		{
 			Host.Reset();
 			Level(() =>

@@ -16,7 +16,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job25_ParseReadChangeAndWriteBack()
+		public void ParseReadChangeAndWriteBack()
 		{
 			JSONNode root = JSON.Parse(" {\"name\": \"Rex\", \"lives\": 3, \"toys\": [\"ball\", {\"id\": -7}], \"ok\": true}");
 			Assert.Equal("Rex", root["name"].Value);

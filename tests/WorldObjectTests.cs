@@ -55,7 +55,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_ItemCollision_KnockedItemScoresOnceWithItsSoundAndGlassBreaksOnFloor()
+		public void ItemCollision_KnockedItemScoresOnceWithItsSoundAndGlassBreaksOnFloor()
 		{
 			Host.Reset();
 			var vase = Level(() =>
@@ -103,7 +103,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_ExplodeCollide_ExplodesOnFloorTagOnlyAfterItsFirstTwoSeconds()
+		public void ExplodeCollide_ExplodesOnFloorTagOnlyAfterItsFirstTwoSeconds()
 		{
 			Host.Reset();
 			var (vase, rock) = Level(() =>
@@ -123,7 +123,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_CornCollider_FlattensOnceWhenHit()
+		public void CornCollider_FlattensOnceWhenHit()
 		{
 			Host.Reset();
 			var corn = Level(() =>
@@ -140,7 +140,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_WallColliderRepel_PushesOnlyThePlayerBack()
+		public void WallColliderRepel_PushesOnlyThePlayerBack()
 		{
 			Host.Reset();
 			var crate = Level(() =>
@@ -156,7 +156,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_AnimalChaseArea_ChasesAndShowsExclamationWhileSomethingIsInside()
+		public void AnimalChaseArea_ChasesAndShowsExclamationWhileSomethingIsInside()
 		{
 			Host.Reset();
 			var cow = Level(() =>
@@ -179,7 +179,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_EnableProps_HidesPropsThenShowsThemOneByOneForFourSeconds()
+		public void EnableProps_HidesPropsThenShowsThemOneByOneForFourSeconds()
 		{
 			Host.Reset();
 			var props = Scene(() =>
@@ -224,7 +224,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_RandomShake_ShakesAboutItsXAxisThenComesToRest()
+		public void RandomShake_ShakesAboutItsXAxisThenComesToRest()
 		{
 			Host.Reset();
 			var lamp = Scene(() => Scenes.Make<RandomShake>("Lamp")).transform;
@@ -236,7 +236,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_RotateAroundY_TurnsItsSpeedInDegreesPerSecond()
+		public void RotateAroundY_TurnsItsSpeedInDegreesPerSecond()
 		{
 			Host.Reset();
 			var fan = Scene(() => Scenes.Make<RotateAroundY>("Fan"));
@@ -247,7 +247,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_Lookup_StaysUprightUnderATurnedParent()
+		public void Lookup_StaysUprightUnderATurnedParent()
 		{
 			Host.Reset();
 			var label = Scene(() => Scenes.Make<Lookup>("Label", Scenes.Make("Sign"))).transform;
@@ -257,7 +257,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_LockX_ClearsTheRollOnly()
+		public void LockX_ClearsTheRollOnly()
 		{
 			Host.Reset();
 			var t = Scene(() => Scenes.Make<LockX>("Head")).transform;
@@ -267,7 +267,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_SmoothFollowCSharp_SettlesBehindAndAboveItsTargetLookingAtIt()
+		public void SmoothFollowCSharp_SettlesBehindAndAboveItsTargetLookingAtIt()
 		{
 			Host.Reset();
 			var cam = Scene(() =>
@@ -283,7 +283,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_WaypointArrow_PointsAtItsWaypoint()
+		public void WaypointArrow_PointsAtItsWaypoint()
 		{
 			Host.Reset();
 			var arrow = Scene(() =>
@@ -297,7 +297,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_HideForDogSim_HidesItselfAtStartOnly()
+		public void HideForDogSim_HidesItselfAtStartOnly()
 		{
 			Host.Reset();
 			var go = Scene(() => Scenes.Make<HideForDogSim>("CatBed")).gameObject;
@@ -308,7 +308,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_SetAmbient_SetsTheSceneAmbientToItsColor()
+		public void SetAmbient_SetsTheSceneAmbientToItsColor()
 		{
 			Host.Reset();
 			RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
@@ -317,7 +317,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job23_DogAnimsCatAnimsAnimSpeed_QueueTheirClipsAndVaryTheIdleSpeed()
+		public void DogAnimsCatAnimsAnimSpeed_QueueTheirClipsAndVaryTheIdleSpeed()
 		{
 			Host.Reset();
 			var (dog, cat) = Scene(() => (Scenes.Make("Dog", null, typeof(Animation), typeof(DogAnims), typeof(AnimSpeed)).GetComponent<Animation>(),
@@ -336,7 +336,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Job26_GameExtensions()
+		public void GameExtensions_SpaceBeforeCapitalsFindChildByNameAndResetTransformation()
 		{
 			Host.Reset();
 			Assert.Equal("Top hat", "TopHat".SpaceBeforeCapitals());

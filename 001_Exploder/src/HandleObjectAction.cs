@@ -174,20 +174,20 @@ public class HandleObjectAction : MonoBehaviour
 	    case RideOnTag:
 			// Default lock time of 15 s; a spline interaction overrides a ride interaction when
 			// both are present.
-			float riseTime = 15f;
+			float rideTime = 15f;
 			if (CurrentActionObject.GetComponent<RideObjectInteraction>() != null)
 			{
-				riseTime = CurrentActionObject.GetComponent<RideObjectInteraction>().InteractTime;
+				rideTime = CurrentActionObject.GetComponent<RideObjectInteraction>().InteractTime;
 			}
 
 			if (CurrentActionObject.GetComponent<SWSSplineInteraction>() != null)
 			{
-				riseTime = CurrentActionObject.GetComponent<SWSSplineInteraction>().InteractTime;
+				rideTime = CurrentActionObject.GetComponent<SWSSplineInteraction>().InteractTime;
 			}
-			Debug.Log(riseTime);
+			Debug.Log(rideTime);
 			
 			Invoke("KillJoystick", .1f);
-			Invoke("ReturnControllers", riseTime);
+			Invoke("ReturnControllers", rideTime);
 			break;
 	    case TimeTrialObject:
 			Game.Instance.ShowTimeTrialInfo();

@@ -43,7 +43,7 @@ public class MoveToMultiPointInteraction : Interaction
                 gameObject.GetComponentInChildren<Animator>().SetTrigger(AnimTrigger);
             }
 
-            float moveSpeed = 0;
+            float moveTime = 0;
             for (int i = 0; i < MoveToPoints.Length; i++)
             {
                 GameObject MoveToPoint = MoveToPoints[i];
@@ -63,10 +63,10 @@ public class MoveToMultiPointInteraction : Interaction
 
                 // The random range value is used as a duration, so a larger Speed means a slower
                 // move.
-                moveSpeed = Speed + UnityEngine.Random.Range(0, 0.5f) * Speed;
-                LeanTween.move(gameObject, moveTo, moveSpeed);
+                moveTime = Speed + UnityEngine.Random.Range(0, 0.5f) * Speed;
+                LeanTween.move(gameObject, moveTo, moveTime);
                 // Waits exactly the tween duration so the next leg starts when this one ends.
-                yield return new WaitForSeconds(moveSpeed);
+                yield return new WaitForSeconds(moveTime);
             }
             if (!String.IsNullOrEmpty(AnimOnArrival))
             {

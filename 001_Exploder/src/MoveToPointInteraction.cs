@@ -47,8 +47,8 @@ public class MoveToPointInteraction : Interaction
                 moveTo = new Vector3(MoveToPoint.transform.position.x, MoveToPoint.transform.position.y, MoveToPoint.transform.position.z);
             }
             // Duration in seconds, between Speed and 1.5×Speed; e.g. Speed 10 gives 10 to 15 s.
-            float moveSpeed = Speed + UnityEngine.Random.Range(0, 0.5f) * Speed;
-            LeanTween.move(gameObject, moveTo, moveSpeed);
+            float moveTime = Speed + UnityEngine.Random.Range(0, 0.5f) * Speed;
+            LeanTween.move(gameObject, moveTo, moveTime);
 
 
           
@@ -63,7 +63,7 @@ public class MoveToPointInteraction : Interaction
             }
             StartAudio();
             // Arrival is timed to match the tween duration rather than detected by position.
-            Invoke("Arrived", moveSpeed);
+            Invoke("Arrived", moveTime);
 
 
         }
@@ -101,10 +101,7 @@ public class MoveToPointInteraction : Interaction
         {
             if (DestroyOnArrival)
             {
-                if (DestroyOnArrival)
-                {
-                    Destroy(gameObject);
-                }
+                Destroy(gameObject);
             }
         }
     }

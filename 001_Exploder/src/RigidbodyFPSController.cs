@@ -10,7 +10,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 	JoystickEventMecanim joystickEvent;
 	CapsuleCollider bodyCollider;
 	Vector3 bodyColliderCenter;
-	float bodyBolliderHeight;
+	float bodyColliderHeight;
 	public float gravity = 10;
 	public bool canJump = true;
 	public float jumpHeight = 2;
@@ -29,7 +29,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 		joystickEvent = GetComponent<JoystickEventMecanim>();
 		bodyCollider = GetComponent<CapsuleCollider>();
 		bodyColliderCenter = bodyCollider.center;
-		bodyBolliderHeight = bodyCollider.height;
+		bodyColliderHeight = bodyCollider.height;
 	}
 	
 	/// <summary>
@@ -103,12 +103,12 @@ public class RigidbodyFPSController : MonoBehaviour {
 		}
 		// Lengthens the capsule by 0.25 and shifts it 0.1 back on z for 0.25 s. It then restores
 		// the values cached in Start.
-		bodyCollider.height = bodyBolliderHeight + 0.25f;
+		bodyCollider.height = bodyColliderHeight + 0.25f;
 		float bodyOffset = -0.1f;
 		bodyCollider.center = new Vector3(bodyColliderCenter.x, bodyColliderCenter.y, bodyColliderCenter.z+bodyOffset);
 		yield return new WaitForSeconds(0.25f);
 		bodyCollider.center = bodyColliderCenter;
-		bodyCollider.height = bodyBolliderHeight;	
+		bodyCollider.height = bodyColliderHeight;	
 	}
 	
 	void OnCollisionStay () {

@@ -21,17 +21,17 @@ public class SWSSplineInteraction : Interaction
     private Vector3 startPoint;
     private Vector3 startRotation;
     private GameObject charController;
-    private SWS.splineMove spineAnimator;
+    private SWS.splineMove splineAnimator;
     private GameObject shadowFollow;
 
     // Use this for initialization
     void Start()
     {
         // With StartWithAnimtedSpline off the mover stays still until a ride starts.
-        spineAnimator = GetComponent<SWS.splineMove>();
-        if (spineAnimator != null)
+        splineAnimator = GetComponent<SWS.splineMove>();
+        if (splineAnimator != null)
         {
-            spineAnimator.enabled = StartWithAnimtedSpline;
+            splineAnimator.enabled = StartWithAnimtedSpline;
         }
         // Requires objects named "CharController" and "ShadowFollow" in the scene.
         charController = GameObject.Find("CharController");
@@ -54,9 +54,9 @@ public class SWSSplineInteraction : Interaction
         {
             GameObject.Find("Multipurpose Camera Rig").GetComponent<AutoCam>().SetTarget(AutoCamPoint.transform);
         }
-        if (AnimateSpline && spineAnimator != null)
+        if (AnimateSpline && splineAnimator != null)
         {
-            spineAnimator.enabled = true;
+            splineAnimator.enabled = true;
         }
         Invoke("ReturnToStart", InteractTime);
         // Shadow hidden during the ride and turned back on in ReturnToStart.
@@ -71,19 +71,19 @@ public class SWSSplineInteraction : Interaction
         // Fixed Perlin input gives the same angle every ride: noise×50, squared ×0.3, then ×0.2.
         if (RandomShake)
         {
-            float shakeVelocity = 9.5f;
+            float timeOffset = 9.5f;
 
-            var val = Mathf.PerlinNoise(shakeVelocity, 0) * 50;
-            val = val * val * 0.3f;
+            var shakeAmount = Mathf.PerlinNoise(timeOffset, 0) * 50;
+            shakeAmount = shakeAmount * shakeAmount * 0.3f;
 
-            val = val * .2f;
+            shakeAmount = shakeAmount * .2f;
             // Loops until ReturnToStart cancels it; the value tween below fades its angle to zero
             // over 5 s.
-            LTDescr shakeTween = LeanTween.rotateAroundLocal(gameObject, Vector3.right, val, 0.32f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(-1);
+            LTDescr shakeTween = LeanTween.rotateAroundLocal(gameObject, Vector3.right, shakeAmount, 0.32f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(-1);
 
-            LeanTween.value(gameObject, val, 0, 5f).setOnUpdate((float val2) =>
+            LeanTween.value(gameObject, shakeAmount, 0, 5f).setOnUpdate((float val) =>
             {
-                shakeTween.setTo(Vector3.right * val2);
+                shakeTween.setTo(Vector3.right * val);
             }).setEase(LeanTweenType.easeOutQuad);
         }
 
@@ -107,9 +107,9 @@ public class SWSSplineInteraction : Interaction
         if (RandomShake)
             LeanTween.cancel(gameObject);
 
-        if (spineAnimator != null && StopSplineOnFinish)
+        if (splineAnimator != null && StopSplineOnFinish)
         {
-            spineAnimator.enabled = false;
+            splineAnimator.enabled = false;
         }
         charController.GetComponent<JoystickEventMecanim>().AnimIdle();
 

@@ -19,7 +19,7 @@ public class StartUI : MonoBehaviour {
     public GameObject AccChoosePanel;
     public GameObject IAPPUnlockPanel;
     public GameObject LevelProgressPanel;
-    public UnityEngine.UI.Image ProgressBar;
+    public Image ProgressBar;
     public GameObject IAPBuyPanel;
     public GameObject PlacesChooseButton;
     public GameObject NoAdsButton;
@@ -67,7 +67,7 @@ public class StartUI : MonoBehaviour {
         Instance = this;
 
         UniRate.Instance.appStoreID = 0;
-        UnityEngine.Debug.Log("Markeplace URL : " + UniRate.Instance.RatingAndroidURL);
+        Debug.Log("Markeplace URL : " + UniRate.Instance.RatingAndroidURL);
     }
 
     int currentAccIndex;
@@ -329,20 +329,20 @@ public class StartUI : MonoBehaviour {
         ShowAccessory();
     }
 
-    float placeMoveSpeed = 0.01f;
+    float placeMoveTime = 0.01f;
     public void PlaceSelectNext() {
         
         if (Places[currentPlaceIndex].GetComponent<EnableProps>() != null) {
             Places[currentPlaceIndex].GetComponent<EnableProps>().DoEnable = false;
         }
         
-        SelectNextItem(Places, ref currentPlaceIndex, PlaceNameLabel, PlaceNameTitle, moveTime: placeMoveSpeed);
+        SelectNextItem(Places, ref currentPlaceIndex, PlaceNameLabel, PlaceNameTitle, moveTime: placeMoveTime);
         currentItemId = GetPlaceIAPItemId(Places[currentPlaceIndex].name);
         currentItemName = Places[currentPlaceIndex].name;
         CheckShowIAP();
         CheckShowLevelProgress();
 
-        Invoke("MovePetToSitPosition", placeMoveSpeed + 0.1f);
+        Invoke("MovePetToSitPosition", placeMoveTime + 0.1f);
 
         if (Places[currentPlaceIndex].GetComponent<EnableProps>() != null) {
             Places[currentPlaceIndex].GetComponent<EnableProps>().ActivateProps();
@@ -367,13 +367,13 @@ public class StartUI : MonoBehaviour {
             Places[currentPlaceIndex].GetComponent<EnableProps>().DoEnable = false;
         }
 
-        SelectPrevItem(Places, ref currentPlaceIndex, PlaceNameLabel, PlaceNameTitle, moveTime: placeMoveSpeed);
+        SelectPrevItem(Places, ref currentPlaceIndex, PlaceNameLabel, PlaceNameTitle, moveTime: placeMoveTime);
         currentItemId = GetPlaceIAPItemId(Places[currentPlaceIndex].name);
         currentItemName = Places[currentPlaceIndex].name;
         CheckShowIAP();
         CheckShowLevelProgress();
 
-        Invoke("MovePetToSitPosition", placeMoveSpeed + 0.1f);
+        Invoke("MovePetToSitPosition", placeMoveTime + 0.1f);
 
         if (Places[currentPlaceIndex].GetComponent<EnableProps>() != null) {
             Places[currentPlaceIndex].GetComponent<EnableProps>().ActivateProps();
@@ -416,7 +416,7 @@ public class StartUI : MonoBehaviour {
     void SelectPrevItem(GameObject[] itemsToMove, ref int currentIndex, Text titleText, string titleFormat, float moveTime = 0.5f, float moveToX = -10f) {
         LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(-moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), moveTime);
 
-        currentIndex = currentIndex == 0 ? currentIndex = itemsToMove.Length - 1 : currentIndex - 1;
+        currentIndex = currentIndex == 0 ? itemsToMove.Length - 1 : currentIndex - 1;
         itemsToMove[currentIndex].SetActive(true);
 
         var tempCurrentIndex = currentIndex;

@@ -53,7 +53,7 @@ public class DadBehavior : PeopleBehavior
         if (currentActivity == DadActivity.Putting)
         {
             transform.localPosition = startPos;
-            currentGolfBall = Instantiate(GolfBallPrefab) as GameObject;
+            currentGolfBall = Instantiate(GolfBallPrefab);
             currentGolfBall.transform.parent = RoomObject.transform;
             currentGolfBall.transform.position = BallStartPoint.transform.position;
             currentGolfBall.GetComponent<GolfBall>().DadBehavior = this;
@@ -65,7 +65,7 @@ public class DadBehavior : PeopleBehavior
             yield return new WaitForSeconds(1f);
             // About 25% of putts go straight along -X; the rest get a sideways Z offset of up to
             // ±0.1.
-            if (UnityEngine.Random.Range(0f, 1f) > 0.75f)
+            if (Random.Range(0f, 1f) > 0.75f)
             {
                 // The ball may already be gone during the wait.
                 if (currentGolfBall != null)

@@ -219,13 +219,10 @@ public class Game : MonoBehaviour
 			}
 			else 
 			{
-				if (!string.IsNullOrEmpty(itemInteract.InteractionGroup))
+				if (!usedGroupNames.Contains(itemInteract.InteractionGroup))
 				{
-					if (!usedGroupNames.Contains(itemInteract.InteractionGroup))
-					{
-						levelMaxScore += itemInteractScoreAmt;
-						usedGroupNames.Add(itemInteract.InteractionGroup);
-					}
+					levelMaxScore += itemInteractScoreAmt;
+					usedGroupNames.Add(itemInteract.InteractionGroup);
 				}
 			}
 		}
@@ -240,15 +237,12 @@ public class Game : MonoBehaviour
 			}
 			else
 			{
-				if (!string.IsNullOrEmpty(achievement.AchievementGroup))
+				// Achievement groups share usedGroupNames with item groups, so an achievement
+				// group named like an item group adds nothing here.
+				if (!usedGroupNames.Contains(achievement.AchievementGroup))
 				{
-					// Achievement groups share usedGroupNames with item groups, so an achievement
-					// group named like an item group adds nothing here.
-					if (!usedGroupNames.Contains(achievement.AchievementGroup))
-					{
-						levelMaxScore += achievementScoreAmt;
-						usedGroupNames.Add(achievement.AchievementGroup);
-					}
+					levelMaxScore += achievementScoreAmt;
+					usedGroupNames.Add(achievement.AchievementGroup);
 				}
 			}
 		}
@@ -275,13 +269,10 @@ public class Game : MonoBehaviour
 		}
 		else 
 		{
-			if (!string.IsNullOrEmpty(itemInteract.InteractionGroup))
+			if (!usedItemInteractionGroups.Contains(itemInteract.InteractionGroup))
 			{
-				if (!usedItemInteractionGroups.Contains(itemInteract.InteractionGroup))
-				{
-					levelCurrentScore += itemInteractScoreAmt;
-					usedItemInteractionGroups.Add(itemInteract.InteractionGroup);
-				}
+				levelCurrentScore += itemInteractScoreAmt;
+				usedItemInteractionGroups.Add(itemInteract.InteractionGroup);
 			}
 		}
 		UpdateLevelProgress();
@@ -295,15 +286,12 @@ public class Game : MonoBehaviour
 		}
 		else
 		{
-			if (!string.IsNullOrEmpty(achievement.AchievementGroup))
+			// Shares usedItemInteractionGroups with item groups, matching how the maximum was
+			// counted.
+			if (!usedItemInteractionGroups.Contains(achievement.AchievementGroup))
 			{
-				// Shares usedItemInteractionGroups with item groups, matching how the maximum was
-				// counted.
-				if (!usedItemInteractionGroups.Contains(achievement.AchievementGroup))
-				{
-					levelCurrentScore += achievementScoreAmt;
-					usedItemInteractionGroups.Add(achievement.AchievementGroup);
-				}
+				levelCurrentScore += achievementScoreAmt;
+				usedItemInteractionGroups.Add(achievement.AchievementGroup);
 			}
 		}
 		UpdateLevelProgress();
@@ -316,8 +304,8 @@ public class Game : MonoBehaviour
 
 	void UpdateLevelProgress()
 	{
-		Debug.Log("levelCurrentScore"+(float)levelCurrentScore);
-		Debug.Log("levelMaxScore"+(float)levelMaxScore);
+		Debug.Log("levelCurrentScore"+levelCurrentScore);
+		Debug.Log("levelMaxScore"+levelMaxScore);
 		Debug.Log("(float)levelCurrentScore / (float)levelMaxScore"+(float)levelCurrentScore / (float)levelMaxScore);
 
 		// Progress ratio 0..1; with levelMaxScore 40 and 20 earned, the bar is half full. If the
@@ -459,7 +447,7 @@ public class Game : MonoBehaviour
 
 			// The accessory name must match a prefab under a Resources/Accessories folder.
 			var go = Resources.Load(string.Format("{0}/{1}", "Accessories", CurrentAccessory), typeof(GameObject)) as GameObject;
-			GameObject itemToWear = ((GameObject)Instantiate(go));
+			GameObject itemToWear = Instantiate(go);
 			wearItems.StartMenuWearItem(itemToWear);
 		}
 	}
@@ -486,7 +474,7 @@ public class Game : MonoBehaviour
 
 	public void ShowScore(string itemName, int itemScore)
 	{
-		var textgo = Instantiate(ScoreTextPrefab) as GameObject;
+		var textgo = Instantiate(ScoreTextPrefab);
 		textgo.transform.parent = ScoreTextParent.transform;
 		textgo.transform.localPosition = Vector3.zero;
 		textgo.GetComponentInChildren<Text>().text = string.Format("+{0} {1}", itemScore, itemName);
@@ -611,7 +599,7 @@ public static class GameExtensions
 	{
 		trans.localPosition = Vector3.zero;
 		trans.localRotation = Quaternion.identity;
-		trans.localScale = new Vector3(1, 1, 1);
+		trans.localScale = Vector3.one;
 	}
 	
 	public static string SpaceBeforeCapitals(this string value)

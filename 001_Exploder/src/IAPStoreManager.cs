@@ -7,7 +7,7 @@ public class IAPStoreManager : MonoBehaviour {
 	public event PurchaseSuccessful OnPurchaseSuccessful;
 	
 	public delegate void PurchaseFailed();
-	public event PurchaseSuccessful OnPurchaseFailed;
+	public event PurchaseFailed OnPurchaseFailed;
 	
 	public static string PetsPurchasedPrefs = "PetsPurchasedPrefs";
 	public static string ItemsPurchasedPrefs = "ItemsPurchasedPrefs";

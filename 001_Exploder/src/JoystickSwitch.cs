@@ -8,7 +8,7 @@ public class JoystickSwitch : MonoBehaviour
         var easyJoystick = GetComponentInChildren<EasyJoystick>();
         // Makes the vertical speed positive, so pushing the stick up always gives positive axis
         // values.
-        if ((bool)easyJoystick && easyJoystick.speed.y < 0)
+        if (easyJoystick && easyJoystick.speed.y < 0)
         {
             easyJoystick.speed = new Vector2(easyJoystick.speed.x, -easyJoystick.speed.y);
         }

@@ -10,8 +10,6 @@ namespace SimpleJSON
     /// </summary>
     public class JSONArray : JSONNode, IEnumerable
     {
-        private const byte ArrayTag = 1;
-
         private List<JSONNode> m_List = new List<JSONNode>();
 
         public override JSONNode this[int aIndex]
@@ -132,7 +130,7 @@ namespace SimpleJSON
         public override void Serialize(BinaryWriter aWriter)
         {
             // Layout is the tag byte, then the Int32 count, then each child in order.
-            aWriter.Write(ArrayTag);
+            aWriter.Write((byte)JSONBinaryTag.Array);
             aWriter.Write(m_List.Count);
             for (int i = 0; i < m_List.Count; i++)
             {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine.SceneManagement;
-using Rand = UnityEngine.Random;
 
 /// <summary>
 /// Per-level controller: counts bombs, handles taps on bombs, the detonator and bonus creatures,
@@ -92,9 +91,8 @@ public class gameManager : MonoBehaviour
 		if (overrideBombPower != 40f)
 			print ("!!! CAUTION !!! - BombPower Overrided!!");
 		
-		float _tempAlpha = 1f;
 		var _tempColor = bombBtnObject.GetComponent<Renderer>().material.color;
-		_tempColor.a = _tempAlpha;
+		_tempColor.a = 1f;
 		bombBtnObject.GetComponent<Renderer>().material.color = _tempColor;
 		
 		// Tags are read once here, so the win test compares against how many enemies existed when
@@ -132,19 +130,17 @@ public class gameManager : MonoBehaviour
 		// The bomb button is dimmed to half alpha while the board is shown or no bombs are left.
 		if (checkerBoard.activeSelf != false || bombCount < 1)
 		{
-			var _tempAlpha = 0.5f;
 			var _tempColor = bombBtnObject.GetComponent<Renderer>().material.color;
-			_tempColor.a = _tempAlpha;
+			_tempColor.a = 0.5f;
 			bombBtnObject.GetComponent<Renderer>().material.color = _tempColor;
 		}
 		else
 		{
-			var _tempAlpha = 1f;
 			var _tempColor = bombBtnObject.GetComponent<Renderer>().material.color;
-			_tempColor.a = _tempAlpha;
+			_tempColor.a = 1f;
 			bombBtnObject.GetComponent<Renderer>().material.color = _tempColor;
 		}
-		((TextMesh)bombCountTextObject.GetComponent(typeof(TextMesh))).text = bombCount.ToString();
+		bombCountTextObject.GetComponent<TextMesh>().text = bombCount.ToString();
 		
 		if (canCreateNPC)
 			createNPC ();
@@ -190,32 +186,32 @@ public class gameManager : MonoBehaviour
 					// outside 1-30 spawn nothing but still start the cooldown.
 					if (convertToInt (SceneManager.GetActiveScene().name) >=1 && convertToInt (SceneManager.GetActiveScene().name) <6)
 					{
-						_tempNpc = Instantiate (npc[0], transform.position, Quaternion.Euler (0, 180, 0)) as GameObject;
+						_tempNpc = Instantiate (npc[0], transform.position, Quaternion.Euler (0, 180, 0));
 						_tempNpc.name = "NPC-Crow";
 					}
 					if (convertToInt (SceneManager.GetActiveScene().name) >=6 && convertToInt (SceneManager.GetActiveScene().name) <11)
 					{
-						_tempNpc = Instantiate (npc[1], transform.position, Quaternion.Euler (0, 180, 0)) as GameObject;
+						_tempNpc = Instantiate (npc[1], transform.position, Quaternion.Euler (0, 180, 0));
 						_tempNpc.name = "NPC-Fly";
 					}
 					if (convertToInt (SceneManager.GetActiveScene().name) >=11 && convertToInt (SceneManager.GetActiveScene().name) <16)
 					{
-						_tempNpc = Instantiate (npc[1], transform.position, Quaternion.Euler (0, 180, 0)) as GameObject;
+						_tempNpc = Instantiate (npc[1], transform.position, Quaternion.Euler (0, 180, 0));
 						_tempNpc.name = "NPC-Fly";
 					}
 					if (convertToInt (SceneManager.GetActiveScene().name) >=16 && convertToInt (SceneManager.GetActiveScene().name) <21)
 					{
-						_tempNpc = Instantiate (npc[0], transform.position, Quaternion.Euler (0, 180, 0)) as GameObject;
+						_tempNpc = Instantiate (npc[0], transform.position, Quaternion.Euler (0, 180, 0));
 						_tempNpc.name = "NPC-Crow";
 					}
 					if (convertToInt (SceneManager.GetActiveScene().name) >=21 && convertToInt (SceneManager.GetActiveScene().name) <26)
 					{
-						_tempNpc = Instantiate (npc[3], transform.position, Quaternion.Euler (0, 180, 0)) as GameObject;
+						_tempNpc = Instantiate (npc[3], transform.position, Quaternion.Euler (0, 180, 0));
 						_tempNpc.name = "NPC-Candy";
 					}
 					if (convertToInt (SceneManager.GetActiveScene().name) >=26 && convertToInt (SceneManager.GetActiveScene().name) <31)
 					{
-						_tempNpc = Instantiate (npc[2], transform.position, Quaternion.Euler (0, 180, 0)) as GameObject;
+						_tempNpc = Instantiate (npc[2], transform.position, Quaternion.Euler (0, 180, 0));
 						_tempNpc.name = "NPC-Alien";
 					}
 					
@@ -269,7 +265,7 @@ public class gameManager : MonoBehaviour
 						isDraggingBomb = true;
 						bombInSceneCount ++;
 						bombCount --;
-						var tempBomb = Instantiate (bombObject, new Vector3(5.75f, 1.2f, -3.8f), Quaternion.Euler (0, 180, 0)) as GameObject;
+						var tempBomb = Instantiate (bombObject, new Vector3(5.75f, 1.2f, -3.8f), Quaternion.Euler (0, 180, 0));
 						tempBomb.name = "sceneBomb";
 					}
 					break;
@@ -280,8 +276,8 @@ public class gameManager : MonoBehaviour
 					if (!isBombRepositioning && !levelCleared)
 					{
 						isBombRepositioning = true;
-						((BombScript)hitInfo.transform.gameObject.GetComponent(typeof(BombScript))).canBombMove = true;
-						((BombScript)hitInfo.transform.gameObject.GetComponent(typeof(BombScript))).finalPlacement =false;
+						hitInfo.transform.gameObject.GetComponent<BombScript>().canBombMove = true;
+						hitInfo.transform.gameObject.GetComponent<BombScript>().finalPlacement =false;
 					}
 					break;
 					
@@ -406,7 +402,7 @@ public class gameManager : MonoBehaviour
 				{
 					if (tmpBadGuy[i])
 					{
-						if (tmpBadGuy[i].gameObject.GetComponent<Rigidbody>().velocity.magnitude > 0.25f)
+						if (tmpBadGuy[i].GetComponent<Rigidbody>().velocity.magnitude > 0.25f)
 						{
 							print ("advance check.......");
 							checkerBoard.SetActive(true);

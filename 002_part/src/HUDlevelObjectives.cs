@@ -17,13 +17,13 @@ public class HUDlevelObjectives : MonoBehaviour
 			// Assumes the digits start at position 6 of the scene name, so levels 10 and above
 			// take two characters.
 			if (convertToInt (SceneManager.GetActiveScene().name) < 10)
-				((TextMesh)GetComponent(typeof(TextMesh))).text = SceneManager.GetActiveScene().name.ToString().Substring(6,1);
+				GetComponent<TextMesh>().text = SceneManager.GetActiveScene().name.Substring(6,1);
 			else
-				((TextMesh)GetComponent(typeof(TextMesh))).text = SceneManager.GetActiveScene().name.ToString().Substring(6,2);
+				GetComponent<TextMesh>().text = SceneManager.GetActiveScene().name.Substring(6,2);
 			break;
 			
 		case 2:
-			((TextMesh)GetComponent(typeof(TextMesh))).text = gameManager.thisLevelBombsForMedal.ToString();
+			GetComponent<TextMesh>().text = gameManager.thisLevelBombsForMedal.ToString();
 			break;
 		default:
 			break;

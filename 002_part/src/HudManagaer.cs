@@ -32,9 +32,8 @@ public class HudManagaer : MonoBehaviour
 	
 	public virtual void Awake ()
 	{
-		float _tempX = startX;
 		var _tempPos = transform.position;
-		_tempPos.x = _tempX;
+		_tempPos.x = startX;
 		transform.position = _tempPos;
 		shouldDisplaySidebar = false;
 		menuStopFlag = false;
@@ -58,25 +57,22 @@ public class HudManagaer : MonoBehaviour
 		if (_tempAspect >= 1.5f && _tempAspect <= 1.6f)
 		{
 			startX +=1;
-			float _tempX = startX;
 			var _tempPos = transform.position;
-			_tempPos.x = _tempX;
+			_tempPos.x = startX;
 			transform.position = _tempPos;
 		}
 		else if (_tempAspect < 1.5f)
 		{
 			startX += 1 + (1.67f - _tempAspect)*4.3f;
-			float _tempX = startX;
 			var _tempPos = transform.position;
-			_tempPos.x = _tempX;
+			_tempPos.x = startX;
 			transform.position = _tempPos;
 		}
 		else if (_tempAspect > 1.67f)
 		{
 			startX -= (_tempAspect - 1.67f)*3.4f;
-			float _tempX = startX;
 			var _tempPos = transform.position;
-			_tempPos.x = _tempX;
+			_tempPos.x = startX;
 			transform.position = _tempPos;
 		}
 	}
@@ -104,17 +100,15 @@ public class HudManagaer : MonoBehaviour
 	{
 		if (shouldDisplaySidebar)
 		{
-			float _tempX = Mathf.Lerp (transform.position.x, endX, 0.25f);
 			var _tempPos = transform.position;
-			_tempPos.x = _tempX;
+			_tempPos.x = Mathf.Lerp (transform.position.x, endX, 0.25f);
 			transform.position = _tempPos;
 			menuStopFlag = true;
 		}
 		else
 		{
-			float _tempX = Mathf.Lerp (transform.position.x, startX, 0.25f);
 			var _tempPos = transform.position;
-			_tempPos.x = _tempX;
+			_tempPos.x = Mathf.Lerp (transform.position.x, startX, 0.25f);
 			transform.position = _tempPos;
 			menuStopFlag = false;
 		}
@@ -216,7 +210,7 @@ public class HudManagaer : MonoBehaviour
 				break;
 				
 			case "_replay":
-				makeButtonBigger ((hitInfo.transform.gameObject));
+				makeButtonBigger (hitInfo.transform.gameObject);
 				SceneManager.LoadScene (SceneManager.GetActiveScene().name);
 				break;
 				
@@ -237,7 +231,7 @@ public class HudManagaer : MonoBehaviour
 				
 			case "_menu":
 				// The bigger button is seen only briefly, because the scene change replaces it.
-				makeButtonBigger ((hitInfo.transform.gameObject));//increase button size on touch
+				makeButtonBigger (hitInfo.transform.gameObject);//increase button size on touch
 				SceneManager.LoadScene ("WorldSelection");
 				break;
 				

@@ -13,7 +13,7 @@ public class NextLevelButton : MonoBehaviour {
 	public virtual void  Start (){
 		// The next scene name is built from the digits in the current one, so "level_7" gives
 		// "level_8".
-		nextLvl = "level_" + ((convertToInt(SceneManager.GetActiveScene().name) + 1)).ToString();		
+		nextLvl = "level_" + (convertToInt(SceneManager.GetActiveScene().name) + 1).ToString();		
 	}
 	
 	public virtual int  convertToInt ( string stringContainingNumber  ){
@@ -91,15 +91,11 @@ public class NextLevelButton : MonoBehaviour {
 	// a los botones de los niveles se le agranda su tamaño, solo por estetica
 	public virtual void  makeButtonBigger ( GameObject _objectHit  ){
 		// Only x and z grow, by 0.25 each, so a scale of (1, 1, 1) becomes (1.25, 1, 1.25).
-		var newScale = _objectHit.transform.localScale.x + 0.25f;
-		var temp_vector3 = _objectHit.transform.localScale;
-		newScale = ((temp_vector3.x = newScale));
-		_objectHit.transform.localScale = temp_vector3;
-		newScale = _objectHit.transform.localScale.z + 0.25f;
-		temp_vector3 = _objectHit.transform.localScale;
-		newScale = ((temp_vector3.z = newScale));
-		_objectHit.transform.localScale = temp_vector3;	
+		var _tempScale = _objectHit.transform.localScale;
+		_tempScale.x = _objectHit.transform.localScale.x + 0.25f;
+		_objectHit.transform.localScale = _tempScale;
+		_tempScale = _objectHit.transform.localScale;
+		_tempScale.z = _objectHit.transform.localScale.z + 0.25f;
+		_objectHit.transform.localScale = _tempScale;
 	}
-	
-	public virtual void  Main (){}
 }

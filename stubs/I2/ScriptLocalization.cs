@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's ScriptLocalization: terms read once from the I2Languages.txt shipped with part 001.
+// Stand-in for I2 Localization's ScriptLocalization: terms read once from the I2Languages.txt shipped with the game.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ namespace I2.Loc
             if (terms == null)
             {
                 terms = new Dictionary<string, string>();
-                string path = Path.Combine(AppContext.BaseDirectory, "001_Exploder", "I2Languages.txt");
+                string path = Path.Combine(AppContext.BaseDirectory, "I2Languages.txt");
                 if (File.Exists(path))
                     foreach (var line in File.ReadAllLines(path))
                     {

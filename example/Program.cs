@@ -16,7 +16,7 @@ public static class Program
 		foreach (var accessory in new[] { "Cap", "Sunglasses" })
 			Host.RegisterAsset("Accessories/" + accessory, new GameObject(accessory));
 
-		Console.WriteLine("== Part 001: scene Loading, then CatDogStart ==");
+		Console.WriteLine("== Pet game: scene Loading, then CatDogStart ==");
 		Host.LoadScene("Loading");
 		for (int i = 0; i < 100 && Application.loadedLevelName != "CatDogStart"; i++) Host.Frame();
 		Host.Frame();
@@ -34,7 +34,7 @@ public static class Program
 		Console.WriteLine("Chosen in the menu: " + Game.PetName + " wearing " + Game.CurrentAccessory + ", place " + menu.PlaceNameLabel.text);
 		for (int i = 0; i < 200 && Application.loadedLevelName != "Game"; i++) Host.Frame();
 
-		Console.WriteLine("== Part 001: scene Game ==");
+		Console.WriteLine("== Pet game: scene Game ==");
 		Host.Frames(5);
 		var player = GameObject.Find("CharController");
 		var hat = Game.Instance.PetPlayer.transform.FindChildByName("HatPoint");
@@ -56,7 +56,7 @@ public static class Program
 		Console.WriteLine("Speech: " + GameObject.Find("GameTalkText").GetComponent<Text>().text);
 		Console.WriteLine("Score: " + Game.TotalScore + ", progress: " + Game.Instance.LevelCompleteBar.fillAmount);
 
-		Console.WriteLine("== Part 002: scene level_1 ==");
+		Console.WriteLine("== Bomb puzzle: scene level_1 ==");
 		Host.LoadScene("level_1");
 		Host.Frames(3);
 		var camera = Camera.main;

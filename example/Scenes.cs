@@ -47,14 +47,14 @@ public static class Scenes
 		return pet;
 	}
 
-	/// Part 001's first scene "Loading": it loads the start menu, showing the progress on its label.
+	/// The pet game's first scene "Loading": it loads the start menu, showing the progress on its label.
 	public static void Loading()
 	{
 		Make<Loading>("Loading").LoadLevelLabel = Make<Text>("LoadLevelLabel");
 	}
 
-	/// Part 001's start-menu scene "CatDogStart", as StartUI expects it: its panels and texts, dogs and a
-	/// cat, accessories, places, the rating, notification and sound objects.
+	/// The pet game's start-menu scene "CatDogStart", as StartUI expects it: its panels and texts, dogs
+	/// and a cat, accessories, places, the rating, notification and sound objects.
 	public static void StartMenu()
 	{
 		var music = MainCamera(new Vector3(0, 1, -10), Vector3.zero).GetComponent<AudioSource>();
@@ -90,7 +90,7 @@ public static class Scenes
 		sound.SoundOffSprite = new Sprite { name = "off" };
 	}
 
-	/// Part 001's level scene "Game": the objects that Game, HandleObjectAction and the interactions
+	/// The pet game's level scene "Game": the objects that Game, HandleObjectAction and the interactions
 	/// find by name, one scorable item with a trigger interaction and one tagged action object.
 	public static void GameLevel()
 	{
@@ -163,7 +163,7 @@ public static class Scenes
 		bowl.GetComponent<SpeechInteraction>().MessageText = "Yum!";
 	}
 
-	/// Part 002's level scene "level_N": the detonator, the bomb button, one monster, the HUD.
+	/// The bomb puzzle's level scene "level_N": the detonator, the bomb button, one monster, the HUD.
 	public static void BombLevel()
 	{
 		MainCamera(new Vector3(0, 20, 0), new Vector3(90, 0, 0));
